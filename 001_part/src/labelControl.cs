@@ -1,0 +1,18 @@
+[System.Serializable]
+public class labelControl : menuControl
+{
+	public override void Start()
+	{
+		// Behaves exactly as menuControl; the empty Awake replaces the base one.
+		base.Start();
+	}
+	
+	public override void Awake()
+	{
+	}
+	
+	public override void Update()
+	{
+		base.Update();
+	}
+}
