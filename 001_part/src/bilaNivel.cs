@@ -67,7 +67,7 @@ public class bilaNivel : MonoBehaviour
 	/// <summary>
 	/// The isDieing check makes the water reward run only once.
 	/// </summary>
-	void OnBallInWater()
+	public void OnBallInWater()
 	{
 		if( !isDieing)
 		{

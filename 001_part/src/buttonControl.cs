@@ -9,7 +9,7 @@ public class buttonControl : menuControl
 	
 	Color hightLightColor = new Color(0.5f,0.5f,0.5f,0);
 	
-	public override void OnTap(object tapObjectInfo)
+	public virtual void OnTap(object tapObjectInfo)
 	{
 		object info = tapObjectInfo;
 		// Swipe and tap signals share the receiver signature, so a non-string payload is coerced
@@ -21,7 +21,7 @@ public class buttonControl : menuControl
 			Apasa();
 	}
 	
-	public override void Apasa()
+	public virtual void Apasa()
 	{
 		// A press already under way is ignored, so repeated taps do not restart it.
 		if (actiune != -1)
@@ -37,7 +37,7 @@ public class buttonControl : menuControl
 		tapCtrl.RegisterButton(gameObject, "OnTap", 0);
 	}
 	
-	public override void Awake()
+	public virtual void Awake()
 	{
 	}
 	

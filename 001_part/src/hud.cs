@@ -95,6 +95,7 @@ public class hud : MonoBehaviour
 		
 	// -----------------------------------------------------------------------------------------------
 	
+		public static class RewardType { public const int GOLD = 0, XP = 1, LIFE = 2, TIME = 3; } // showReward's type
 	// PRIVATE FIKDS ---------------------------------------------------------------------------------
 		// GameObjects
 		private accMove accInput; // clasa de acceleromanetru, freeze, FreezeBall

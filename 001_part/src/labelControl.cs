@@ -7,7 +7,7 @@ public class labelControl : menuControl
 		base.Start();
 	}
 	
-	public override void Awake()
+	public virtual void Awake()
 	{
 	}
 	

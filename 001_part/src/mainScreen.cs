@@ -63,7 +63,7 @@ public class mainScreen : ScreenController
     /// Only one wheel or piston transition runs at a time; rotInProgress is the lock. isReady is
     /// set true before the visibility check, so a repeated show still leaves the screen ready.
     /// </summary>
-    public override IEnumerator ShowMe()
+    public virtual IEnumerator ShowMe()
     {
         while(rotInProgress) 	yield return null;
         isReady=true;							if(isVisible) yield break;
@@ -102,7 +102,7 @@ public class mainScreen : ScreenController
         rotInProgress = false;
         isReady=true;
     }
-    public override IEnumerator HideMe()
+    public virtual IEnumerator HideMe()
     {
         while(rotInProgress) 	yield return null;
         isReady=true;							if(!isVisible) yield break;
@@ -127,7 +127,7 @@ public class mainScreen : ScreenController
         rotInProgress = false;
         isReady=true;
     }
-    public override IEnumerator displayShareMenu(MonoBehaviour button)
+    public virtual IEnumerator displayShareMenu(MonoBehaviour button)
     {
         // The button animates immediately, before waiting out a running transition, so a press
         // always gets visual feedback. The cast throws if the caller is not a menuControl.
@@ -137,7 +137,7 @@ public class mainScreen : ScreenController
         audioS.PlayOneShot(sfxTap, 1.0f);
         myUtilMgr.displayShareMenu();
     }
-    public override IEnumerator doLevels(MonoBehaviour button)
+    public virtual IEnumerator doLevels(MonoBehaviour button)
     {
         menuControl but = (menuControl) button;		but.Show();
         
@@ -145,7 +145,7 @@ public class mainScreen : ScreenController
         audioS.PlayOneShot(sfxTap, 1.0f);
         menuCtrl.doLevelScreen();
     }
-    public override IEnumerator doOptions(MonoBehaviour button)
+    public virtual IEnumerator doOptions(MonoBehaviour button)
     {
         menuControl but = (menuControl) button;		but.Show();
         
@@ -154,7 +154,7 @@ public class mainScreen : ScreenController
         myUtilMgr.trackEv("misc", "reset", "try");
         myUtilMgr.showProfilePick();
     }
-    public override IEnumerator doScores(MonoBehaviour button)
+    public virtual IEnumerator doScores(MonoBehaviour button)
     {
         menuControl but = (menuControl) button;		but.Show();
         
@@ -165,7 +165,7 @@ public class mainScreen : ScreenController
         myUtilMgr.trackEv("score", "load","mm");
         myUtilMgr.displaySLEntryScreen();
     }
-    public override IEnumerator ShowShareLinks(bool show)
+    public virtual IEnumerator ShowShareLinks(bool show)
     {
         while(rotInProgress) 			yield return null;
         // A request for the state the panel is already in does nothing. The check runs after the
@@ -182,7 +182,7 @@ public class mainScreen : ScreenController
         yield return new WaitForSeconds(rotDuration/4);
         rotInProgress = false;
     }
-    public override IEnumerator doToggleAudio(MonoBehaviour button)
+    public virtual IEnumerator doToggleAudio(MonoBehaviour button)
     {
         menuControl but = (menuControl) button;		but.Show();
         
@@ -203,7 +203,7 @@ public class mainScreen : ScreenController
         // Persists the new mute value at once rather than waiting for a later save.
         fs.FlushSave();
     }
-    public override IEnumerator ShowShareLinksAndOptions()
+    public virtual IEnumerator ShowShareLinksAndOptions()
     {
         while(rotInProgress) 		yield return null;
         // Unlike ShowShareLinks, this has no already-visible check. Show is called on both pistons
@@ -219,7 +219,7 @@ public class mainScreen : ScreenController
         yield return new WaitForSeconds(rotDuration/4);
         rotInProgress = false;
     }
-    public override IEnumerator ShowOptions(bool show)
+    public virtual IEnumerator ShowOptions(bool show)
     {
         while(rotInProgress) 			yield return null;
         if (bIsOptionsVisible == show)	yield break;	bIsOptionsVisible = show;
@@ -233,17 +233,17 @@ public class mainScreen : ScreenController
         rotInProgress = false;
     }
     
-    public override void toggleShare()
+    public virtual void toggleShare()
     {
         // The panel is flipped based on the flag at call time. ShowShareLinks rechecks it after
         // any pending transition.
         StartCoroutine(ShowShareLinks(bIsShareVisible == false));
     }
-    public override void toggleOptions()
+    public virtual void toggleOptions()
     {
         StartCoroutine(ShowOptions(bIsOptionsVisible == false));
     }
-    public override IEnumerator doFacebook(MonoBehaviour button)
+    public virtual IEnumerator doFacebook(MonoBehaviour button)
     {
         menuControl but = (menuControl) button;		but.Show();	
         
@@ -252,7 +252,7 @@ public class mainScreen : ScreenController
         myUtilMgr.trackEv("rate", "mm", "");
         myUtilMgr.rateApp();
     }
-    public override IEnumerator doHelp(MonoBehaviour button)
+    public virtual IEnumerator doHelp(MonoBehaviour button)
     {
         menuControl but = (menuControl) button;		but.Show();
         
@@ -263,7 +263,7 @@ public class mainScreen : ScreenController
         // level 41.
         StartCoroutine(menuCtrl.doLevel(1 + gConst.getInt("I_NIV_MAX")));
     }
-    public override IEnumerator doAbout(MonoBehaviour button)
+    public virtual IEnumerator doAbout(MonoBehaviour button)
     {
         menuControl but = (menuControl) button;		but.Show();
         
@@ -271,7 +271,7 @@ public class mainScreen : ScreenController
         audioS.PlayOneShot(sfxTap, 1.0f);
         menuCtrl.doAbout();
     }
-    public override IEnumerator doAwards(MonoBehaviour button)
+    public virtual IEnumerator doAwards(MonoBehaviour button)
     {
         menuControl but = (menuControl) button;		but.Show();
         
@@ -279,7 +279,7 @@ public class mainScreen : ScreenController
         myUtilMgr.trackEv("ach", "load", "mm");
         myUtilMgr.displaySLAchieveScreen();
     }
-    public override IEnumerator doShareThis(MonoBehaviour button)
+    public virtual IEnumerator doShareThis(MonoBehaviour button)
     {
         menuControl but = (menuControl) button;		but.Show();
         
@@ -288,7 +288,7 @@ public class mainScreen : ScreenController
         myUtilMgr.trackEv("share", "this", "mm_title");
         myUtilMgr.shareThis();
     }
-    public override IEnumerator doFBShare(MonoBehaviour button)
+    public virtual IEnumerator doFBShare(MonoBehaviour button)
     {//	Facebook
         menuControl but = (menuControl) button;		but.Show();	
         
@@ -297,7 +297,7 @@ public class mainScreen : ScreenController
         myUtilMgr.trackEv("fb", "like", "mm_title");
         myUtilMgr.openFacebookPage();
     }
-    public override IEnumerator doFB(MonoBehaviour button)
+    public virtual IEnumerator doFB(MonoBehaviour button)
     {//	Facebook
         menuControl but = (menuControl) button;		but.Show();	
         
@@ -310,7 +310,7 @@ public class mainScreen : ScreenController
         else if (fs.GetInt("FBpost", 0) == 1)	myUtilMgr.displayFBLike (gConst.getText("S_FB_LIKE"), 		  gConst.getText("S_FB_LIKE_DESC"     	    ),  "MSG_DO_FB_LIKE");
         else									myUtilMgr.displayFBShare(gConst.getText("S_FB_TELL_FRIENDS"),  gConst.getText("S_FB_TELL_FRIENDS_DESC"    ), "MSG_DO_FB_SAY");
     }
-    public override IEnumerator doTW(MonoBehaviour button)
+    public virtual IEnumerator doTW(MonoBehaviour button)
     {//	Tweeter
         menuControl but = (menuControl) button;		but.Show();	
         
@@ -320,7 +320,7 @@ public class mainScreen : ScreenController
         if (fs.GetInt("Tweeter", 0) == 0)	myUtilMgr.displayTweeterTweet(gConst.getText("S_TW_TELL_FRIENDS"), gConst.getText("S_TW_TELL_FRIENDS_DESC_GIFT"), "MSG_DO_TW_SAY");
         else								myUtilMgr.displayTweeterTweet(gConst.getText("S_TW_TELL_FRIENDS"), gConst.getText("S_TW_TELL_FRIENDS_DESC"), "MSG_DO_TW_SAY");
     }
-    public override IEnumerator doGoogPlus(MonoBehaviour button)
+    public virtual IEnumerator doGoogPlus(MonoBehaviour button)
     {
         menuControl but = (menuControl) button;		but.Show();	
         

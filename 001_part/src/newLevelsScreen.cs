@@ -112,7 +112,7 @@ public class newLevelsScreen : ScreenController {
 
 
 //getting sweep info xx|yy
-	public override void OnSweep(object sweepObjectInfo)
+	public virtual void OnSweep(object sweepObjectInfo)
 	{
 		if (!isVisible) return;
 
@@ -153,7 +153,7 @@ public class newLevelsScreen : ScreenController {
 	}
 
 
-	public override IEnumerator ShowMe() {
+	public virtual IEnumerator ShowMe() {
 
 		if (isVisible) yield break;
 
@@ -208,7 +208,7 @@ public class newLevelsScreen : ScreenController {
 
 
 
-	public override IEnumerator HideMe() {
+	public virtual IEnumerator HideMe() {
 
 		while (rotInProgress)
 			yield return null;
@@ -263,7 +263,7 @@ public class newLevelsScreen : ScreenController {
 	}
 
 
-	public override IEnumerator doPlay(MonoBehaviour button) {
+	public virtual IEnumerator doPlay(MonoBehaviour button) {
 
 		menuControl but = (menuControl)button;
 
@@ -282,7 +282,7 @@ public class newLevelsScreen : ScreenController {
 		yield break;
 	}
 
-	public override IEnumerator doBack(MonoBehaviour button) {
+	public virtual IEnumerator doBack(MonoBehaviour button) {
 
 		menuControl but = (menuControl)button;
 
@@ -300,7 +300,7 @@ public class newLevelsScreen : ScreenController {
 	}
 
 
-	public override IEnumerator levelInfo(MonoBehaviour button) {
+	public virtual IEnumerator levelInfo(MonoBehaviour button) {
 
 		while (rotInProgress) {
 			yield return null;
@@ -339,7 +339,7 @@ public class newLevelsScreen : ScreenController {
 
 
 
-	public override IEnumerator doCancelUnlock(MonoBehaviour button) {
+	public virtual IEnumerator doCancelUnlock(MonoBehaviour button) {
 
 		menuControl but = (menuControl)button;
 
@@ -354,7 +354,7 @@ public class newLevelsScreen : ScreenController {
 		yield break;
 	}
 
-	public override IEnumerator doProceedUnlock(MonoBehaviour button) {
+	public virtual IEnumerator doProceedUnlock(MonoBehaviour button) {
 
 		menuControl but = (menuControl)button;
 
@@ -414,7 +414,7 @@ public class newLevelsScreen : ScreenController {
 
 
 
-	public override void ShowAllExcept(string butName) {
+	public virtual void ShowAllExcept(string butName) {
 
 		menuControl i = null;
 		System.Collections.IEnumerator iterator9 = levelButtons.GetEnumerator();
@@ -439,7 +439,7 @@ public class newLevelsScreen : ScreenController {
 
 
 
-	public override  void ShowLockDialog(bool show) {
+	public virtual  void ShowLockDialog(bool show) {
 
 		// Skipping a repeat call keeps the 180 degree flip from being applied twice, which would
 		// leave the dialog facing the wrong way.
@@ -459,7 +459,7 @@ public class newLevelsScreen : ScreenController {
 //go to the slot/carousel next to the right
 
 
-	public override IEnumerator doButtonNext(MonoBehaviour button) {
+	public virtual IEnumerator doButtonNext(MonoBehaviour button) {
 
 		if (rotInProgress) yield break;
 
@@ -492,7 +492,7 @@ public class newLevelsScreen : ScreenController {
 
 
 //opposite
-	public override IEnumerator doButtonPrev(MonoBehaviour button){
+	public virtual IEnumerator doButtonPrev(MonoBehaviour button){
 
 		if (rotInProgress) yield break;
 

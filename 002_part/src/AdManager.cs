@@ -1,7 +1,7 @@
 using UnityEngine;
 using PlayerPrefs = PreviewLabs.PlayerPrefs;
 
-public class AdManager : MonoSingleton<AdManager>
+public class ads : MonoSingleton<ads>
 {
 	float defaultShowTime;
 	float defaultHideTime;
