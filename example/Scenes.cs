@@ -7,9 +7,9 @@ public static class Scenes
 {
 	public static void Register()
 	{
-		Host.scenes[0] = Splash;
-		Host.scenes[1] = MainMenu;
-		for (int i = 2; i <= 14; i++) { int n = i; Host.scenes[i] = () => Level(n); }
+		Host.scenes[0] = SplashScene;
+		Host.scenes[1] = MenuScene;
+		for (int i = 2; i <= 14; i++) { int n = i; Host.scenes[i] = () => LevelScene(n); }
 	}
 
 	// Adds a component of type T to g (the engine's AddComponent, typed). Its Awake has run; its Start
@@ -50,18 +50,18 @@ public static class Scenes
 	}
 
 	// 0: the splash screen.
-	static void Splash()
+	static void SplashScene()
 	{
 		Add<Splash>(new GameObject("Splash"));
 	}
 
 	// ---- 1: the main menu ----------------------------------------------------------------------------
-	static void MainMenu()
+	static void MenuScene()
 	{
 	}
 
 	// ---- 2-14: the levels (14 is the training level) --------------------------------------------------
-	static void Level(int n)
+	static void LevelScene(int n)
 	{
 	}
 }
