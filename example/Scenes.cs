@@ -61,7 +61,208 @@ public static class Scenes
 	}
 
 	// ---- 2-14: the levels (14 is the training level) --------------------------------------------------
+	// One plain layout shared by every level: the Player ball at the start, the camera behind it, a
+	// checkpoint, gold balls beside the path, the level ball (bilaNivel) before the water it must reach,
+	// a fall-off plane (restart) below. Scene 2 adds the tutorial trigger, 14 the training triggers.
 	static void LevelScene(int n)
 	{
+		float d = 0.2f * (n - 2); // the far part of the layout moves a little from level to level
+		GameObject boom = Prefab("explozie");
+		Add<ParticleSystem>(boom);
+		Add<AudioSource>(boom);
+
+		GameObject player = Obj("Player", null, new Vector3(0, 0.5f, 0));
+		player.tag = "Player";
+
+		// the main camera: its fade child first, camFollow starts the fade from it
+		GameObject cam = MainCamera(new Vector3(0, 4.5f, -6), player.transform.position);
+		Add<AudioListener>(cam);
+		GameObject fade = Obj("fadein", cam.transform, new Vector3(0, 0, 0.5f));
+		Look(fade, 1);
+		fadein f = Add<fadein>(fade);
+		f.styles = new[] { Fade("negru", 1), Fade("alb", 2), Fade("negruRapid", 2.5f) };
+		camFollow follow = Add<camFollow>(cam);
+		follow.camOffset = new Vector3(0, 4, -6);
+		Add<CameraZoomPinch>(cam);
+		Art(Add<boloboc>(cam));
+
+		// the Player ball: hud before GameController (GameController.Start refreshes the hud's buttons)
+		Add<Rigidbody>(player);
+		Add<Collider>(player);
+		Renderer look = Look(player, 1);
+		AudioSource sound = Add<AudioSource>(player);
+		Add<SoundMgr>(player);
+		Add<SavepointMgr>(player);
+		Art(Add<textDialog>(player));
+		Add<accMove>(player).Sensitivity = 300;
+		hud h = Art(Add<hud>(player));
+		h.tutorialArrows = Texs("sageata", 2);
+		h.butFortaTex = Texs("butForta", 5);
+		h.butEMPTex = Texs("butEMP", 5);
+		h.butInvTex = Texs("butInv", 5);
+		h.textBase = Texs("cursorBaza", 2);
+		h.texCursors = Texs("cursor", 4);
+		h.iconW = 20;
+		h.igmScreenWidth = 480;
+		h.igmScreenHeight = 150;
+		h.posButFField = new Rect(0, 150, 100, 50);
+		h.posButEMPField = new Rect(0, 210, 100, 50);
+		h.posButInvisibil = new Rect(0, 270, 100, 50);
+		h.posButBomba = new Rect(0, 330, 50, 50);
+		h.posSageti = new Vector2[12];
+		for (int i = 0; i < 12; i++) h.posSageti[i] = new Vector2(60 * i, i == 2 || i == 3 ? 200 : i >= 8 ? 230 : 60);
+		GameController game = Art(Add<GameController>(player));
+		game.lvName = n > 13 ? "Training" : "Level " + (n - 1);
+		game.playerRenderers = new[] { look };
+		shop s = Art(Add<shop>(player));
+		s.posSlotMare0 = new Rect(100, 50, 150, 150);
+		s.posSlotMare1 = new Rect(300, 50, 150, 150);
+		s.posTitluGadgets = Rects(5, 100, 205, 200, 0, 150, 25);
+		s.posposButBuyGadgets = Rects(5, 110, 290, 200, 0, 120, 40);
+		s.posTexteFreeGB = Rects(5, 100, 40, 0, 50, 280, 40);
+		s.posButFreeGB = Rects(7, 390, 40, 0, 50, 90, 40);
+		s.levelIcons = Texs("nivelGadget", 5);
+		s.iconPaintJobs = Texs("iconVopsea", 2);
+		s.paintJobs = Texs("vopsea", 2);
+		s.textPaintJobs = new[] { "S_SHOP_PAINT_TEXT_0", "S_SHOP_PAINT_TEXT_1" };
+		statWindow stats = Art(Add<statWindow>(player));
+		stats.iconStars = Texs("stele", 4);
+		stats.posBut0 = new Rect(20, 300, 100, 40);
+		stats.posBut5 = new Rect(140, 300, 100, 40);
+		stats.posBut2 = stats.posBut4 = new Rect(260, 300, 100, 40);
+		stats.posBut3 = new Rect(260, 250, 100, 40);
+		stats.posBut1 = new Rect(380, 300, 100, 40);
+		stats.posSlot0_keytext = stats.posSlot0_key = new Rect(20, 60, 250, 25);
+		stats.posSlot1_keytext = stats.posSlot1_key = new Rect(20, 100, 250, 25);
+		stats.posSlot2_keytext = stats.posSlot2_key = new Rect(20, 140, 250, 25);
+		stats.posSlot3_keytext = stats.posSlot3_key = new Rect(20, 180, 250, 25);
+		stats.posStars = new Rect(190, 215, 108, 40);
+		stats.posHint = new Rect(20, 260, 460, 30);
+		campForta force = Art(Add<campForta>(player));
+		force.myAudioSource = sound;
+		force.intentionalExplosion = boom;
+		campEMP emp = Art(Add<campEMP>(player));
+		emp.myAudioSource = sound;
+		emp.intentionalExplosion = boom;
+		Art(Add<invizibilitate>(player)).myAudioSource = sound;
+		SunetBila roll = Add<SunetBila>(player);
+		roll.audioSourceCiocnire = Add<AudioSource>(player);
+		roll.audioSourceRoll = Add<AudioSource>(player);
+		roll.soundCiocnire = Clips("ciocnire", 3);
+		roll.soundRoll = Clips("rostogolire", 4);
+		Add<playerMesaje>(player);
+		GameObject shield = Obj("bombshield", player.transform, Vector3.zero);
+		shield.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
+		Look(shield, 0.7f);
+
+		// the level ball: it must reach the water; a bomb that reaches it loses the level
+		GameObject ball = Obj("bilaNivel", null, new Vector3(0, 0.5f, 12 + d));
+		ball.tag = "BilaNivel";
+		Add<Rigidbody>(ball);
+		Add<Collider>(ball);
+		Look(ball, 1);
+		AudioSource hum = Add<AudioSource>(ball);
+		hum.clip = Clip("bilaNivelSunet");
+		hum.loop = true;
+		Add<ParticleSystem>(Obj("particles", ball.transform, Vector3.zero));
+		Obj("payload", ball.transform, Vector3.zero);
+		bilaNivel bn = Art(Add<bilaNivel>(ball));
+		bn.intentionalExplosion = boom;
+		bn.fortaExpl = 10;
+
+		// checkpoint, water, fall-off plane
+		GameObject check = Obj("checkpoint", null, new Vector3(0, 0.5f, 6));
+		check.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
+		Add<Collider>(check).isTrigger = true;
+		Look(check, 1);
+		Add<AudioSource>(check);
+		Art(Add<checkpoint>(check)).emitorPart = Add<ParticleSystem>(Obj("particles", check.transform, Vector3.zero));
+		GameObject water = Obj("apa", null, new Vector3(0, 0, 16 + d));
+		water.transform.localScale = new Vector3(4, 1, 4);
+		Add<Collider>(water).isTrigger = true;
+		Add<AudioSource>(water);
+		Add<ParticleSystem>(Obj("particles", water.transform, Vector3.zero));
+		Art(Add<splash_apa>(water));
+		GameObject fall = Obj("restart", null, new Vector3(0, -6, 8));
+		fall.transform.localScale = new Vector3(6, 6, 6);
+		Add<Collider>(fall).isTrigger = true;
+		Add<restart>(fall).delay = 0.5f;
+
+		// gold balls (scene 2's are the ones its tutorial counts)
+		int[] gold = n == 2 ? new[] { 0, 1, 3, 5 } : new[] { 0, 1, 2 };
+		for (int i = 0; i < gold.Length; i++)
+			Gold("bilaGold_l" + (n - 2) + "_" + gold[i], new Vector3(i % 2 == 0 ? 2 : -2, 0.5f, 3 + 2 * i + d));
+
+		if (n == 2) Add<l0_init>(Trig("l0_init", Vector3.zero, 2));
+		if (n == 14)
+		{
+			Trigger start = Add<Trigger>(Trig("antrenament", Vector3.zero, 2));
+			start.sensibleTag = "Player";
+			start.sendMessageToIntruder = false;
+			start.enterSignals.RegisterReceiver(player, "OnResetTraining", 0, null);
+			string[] gadgets = { "Force", "EMP", "Inv", "BombSh" }, done = { "Force", "EMP", "Invisibility", "Bomb" };
+			for (int i = 0; i < 4; i++)
+			{
+				Trigger lesson = Add<Trigger>(Trig("lectie" + gadgets[i], new Vector3(-4 - 4 * i, 0.5f, 0), 2));
+				lesson.sensibleTag = "Player";
+				lesson.sendMessageToIntruder = false;
+				lesson.enterSignals.RegisterReceiver(player, "train" + gadgets[i] + "1", 0, null);
+				lesson.exitSignals.RegisterReceiver(player, "train" + done[i] + "Completed", 0, null);
+			}
+		}
+	}
+
+	// Fills the unset art, sound and font fields of c with placeholders named after the fields.
+	static T Art<T>(T c) where T : Component
+	{
+		foreach (System.Reflection.FieldInfo fi in typeof(T).GetFields())
+			if (fi.GetValue(c) == null && fi.FieldType == typeof(Texture)) fi.SetValue(c, Tex(fi.Name));
+			else if (fi.GetValue(c) == null && fi.FieldType == typeof(AudioClip)) fi.SetValue(c, Clip(fi.Name));
+			else if (fi.GetValue(c) == null && fi.FieldType == typeof(Font)) fi.SetValue(c, Fnt(fi.Name));
+		return c;
+	}
+
+	// A renderer whose material starts at this fade value (the game's shaders read _Fadein).
+	static Renderer Look(GameObject g, float fade)
+	{
+		Renderer r = Add<Renderer>(g);
+		r.material.SetFloat("_Fadein", fade);
+		return r;
+	}
+
+	static fadeinParams Fade(string name, float speed)
+	{
+		return new fadeinParams { fStyleName = name, texture = Tex(name), minAlpha = 0, maxAlpha = 1, speed = speed };
+	}
+
+	static AudioClip[] Clips(string name, int n) { AudioClip[] c = new AudioClip[n]; for (int i = 0; i < n; i++) c[i] = Clip(name + i); return c; }
+
+	// n rects in a column or row: from (x, y), each next one (dx, dy) further.
+	static Rect[] Rects(int n, float x, float y, float dx, float dy, float w, float h)
+	{
+		Rect[] r = new Rect[n];
+		for (int i = 0; i < n; i++) r[i] = new Rect(x + dx * i, y + dy * i, w, h);
+		return r;
+	}
+
+	// A trigger zone of this size.
+	static GameObject Trig(string name, Vector3 pos, float size)
+	{
+		GameObject g = Obj(name, null, pos);
+		g.transform.localScale = new Vector3(size, size, size);
+		Add<Collider>(g).isTrigger = true;
+		return g;
+	}
+
+	static void Gold(string name, Vector3 pos)
+	{
+		GameObject g = Obj(name, null, pos);
+		g.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
+		Add<Rigidbody>(g);
+		Add<Collider>(g);
+		Look(g, 1);
+		Add<AudioSource>(g);
+		Add<ParticleSystem>(Obj("particles", g.transform, Vector3.zero));
+		Art(Add<bilaGold>(g));
 	}
 }
