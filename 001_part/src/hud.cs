@@ -994,7 +994,7 @@ public class hud : MonoBehaviour
 						// Each unlock costs one step more than the last: (1 + past unlocks) *
 						// UNLOCK_LEV_STEP_PRICE. For example, with 2 past unlocks and a step of
 						// 100, the price is 300.
-						myUtilMgr.displayUnlockForMoney( gConst.getText("S_LEV_LOCKED" , a) , gConst.getText( "S_LEV_LOCKED_QUESTION" , ( 1 + fs.GetInt("deCateOriALuatUnlock" , 0) ) * gConst.getInt("UNLOCK_LEV_STEP_PRICE") ) , "MSG_WILL_UNLOCK_LAST" , string.Empty);
+						myUtilMgr.displayUnlockForMoney( gConst.getText("S_LEV_LOCKED" , a-1) , gConst.getText( "S_LEV_LOCKED_QUESTION" , ( 1 + fs.GetInt("deCateOriALuatUnlock" , 0) ) * gConst.getInt("UNLOCK_LEV_STEP_PRICE") ) , "MSG_WILL_UNLOCK_LAST" , string.Empty);
 					} else {
 						doShowIGM(false); // oricum il inchidea aici
 						StartCoroutine(LoadLevel(  a ));

@@ -1102,7 +1102,7 @@ public class shop : MonoBehaviour {
 			} else {
 				gameController.PauseLevelTimer( true );
 				int lOption = fs.GetInt("plsUlkShp_igm1_opt", 0);
-				myUtilMgr.displayUnlockForMoney(gConst.getText(lOption == 0 ? "S_LEV_LOCKED" : "S_LEV_LOCKED2", lTried3), 
+				myUtilMgr.displayUnlockForMoney(gConst.getText(lOption == 0 ? "S_LEV_LOCKED" : "S_LEV_LOCKED2", lTried3 - 1), 
 																				gConst.getText(lOption == 0 ? "S_LEV_LOCKED_QUESTION" : "S_LEV_LOCKED_QUESTION2", cuRestanteDe), 
 																				lOption == 0 ? "MSG_WILL_UNLOCK" : "MSG_WILL_UNLOCK2", 
 																				"MSG_DISMISS_UNLOCK" );	
