@@ -84,29 +84,20 @@ public static class Scenes
 
 	static menuWheel Wheel(string name, Vector3 pos) { return Add<menuWheel>(Obj(name, null, pos)); }
 
-	// n GUI rects one under the other.
-	static Rect[] Rows(int n, float x, float y, float w, float h)
-	{
-		Rect[] r = new Rect[n];
-		for (int i = 0; i < n; i++) r[i] = new Rect(x, y + i * (h + 4), w, h);
-		return r;
-	}
-
 	// The shop (the LAB) on the player object, with the slots, prices and free-gold rows it draws.
 	static shop ShopOn(GameObject player)
 	{
-		shop s = Add<shop>(player);
-		s.fontNormal = Fnt("normal"); s.fontBold = Fnt("bold");
-		s.iconButClose = Tex("close"); s.iconGoldBall = Tex("goldBall"); s.iconForceField = Tex("forceField"); s.iconEMP = Tex("emp");
-		s.iconInvi = Tex("invisibility"); s.iconBombShield = Tex("bombShield"); s.iconAirControl = Tex("airControl"); s.iconNitro = Tex("nitro");
-		s.iconLifeAdd = Tex("lifeAdd"); s.iconPaintJobs = Texs("paintIcon", 2); s.paintJobs = Texs("paint", 2);
+		shop s = Art(Add<shop>(player));
+		s.posSlotMare0 = new Rect(100, 50, 150, 150);
+		s.posSlotMare1 = new Rect(300, 50, 150, 150);
+		s.posTitluGadgets = Rects(5, 100, 205, 200, 0, 150, 25);
+		s.posposButBuyGadgets = Rects(5, 110, 290, 200, 0, 120, 40);
+		s.posTexteFreeGB = Rects(5, 100, 40, 0, 50, 280, 40);
+		s.posButFreeGB = Rects(7, 390, 40, 0, 50, 90, 40);
+		s.levelIcons = Texs("nivelGadget", 5);
+		s.iconPaintJobs = Texs("iconVopsea", 2);
+		s.paintJobs = Texs("vopsea", 2);
 		s.textPaintJobs = new[] { "S_SHOP_PAINT_TEXT_0", "S_SHOP_PAINT_TEXT_1" };
-		s.levelIcons = Texs("upgradeLevel", 5);
-		s.posTitluGadgets = Rows(5, 160, 40, 150, 24);
-		s.posposButBuyGadgets = Rows(5, 330, 40, 110, 40);
-		s.posTexteFreeGB = Rows(5, 80, 40, 240, 40);
-		s.posButFreeGB = Rows(7, 330, 40, 100, 40);
-		s.sfxTap = Clip("tap"); s.sfxSwitchTab = Clip("switchTab"); s.sfxBuyUpgrade = Clip("buyUpgrade"); s.sfxNotEnoughCash = Clip("notEnoughCash");
 		return s;
 	}
 
@@ -123,9 +114,9 @@ public static class Scenes
 		about ab = Add<about>(player);
 		ab.sfxTap = Clip("tap");
 		ab.textHeaders = new[] { "CREDITS", "THANKS" };
-		ab.pos_textHeaders = Rows(2, 10, 0, 400, 30);
+		ab.pos_textHeaders = Rects(2, 10, 0, 0, 34, 400, 30);
 		ab.textLabels = new[] { "Design, code, art and sound by the team", "To everyone who plays" };
-		ab.pos_textLabels = Rows(2, 10, 70, 400, 30);
+		ab.pos_textLabels = Rects(2, 10, 70, 0, 34, 400, 30);
 
 		GameObject cam = MainCamera(new Vector3(0, 0, -10), Vector3.zero);
 		GameObject fade = Obj("fadein", cam.transform, new Vector3(0, 0, 0.5f));
@@ -274,17 +265,7 @@ public static class Scenes
 		GameController game = Art(Add<GameController>(player));
 		game.lvName = n > 13 ? "Training" : "Level " + (n - 1);
 		game.playerRenderers = new[] { look };
-		shop s = Art(Add<shop>(player));
-		s.posSlotMare0 = new Rect(100, 50, 150, 150);
-		s.posSlotMare1 = new Rect(300, 50, 150, 150);
-		s.posTitluGadgets = Rects(5, 100, 205, 200, 0, 150, 25);
-		s.posposButBuyGadgets = Rects(5, 110, 290, 200, 0, 120, 40);
-		s.posTexteFreeGB = Rects(5, 100, 40, 0, 50, 280, 40);
-		s.posButFreeGB = Rects(7, 390, 40, 0, 50, 90, 40);
-		s.levelIcons = Texs("nivelGadget", 5);
-		s.iconPaintJobs = Texs("iconVopsea", 2);
-		s.paintJobs = Texs("vopsea", 2);
-		s.textPaintJobs = new[] { "S_SHOP_PAINT_TEXT_0", "S_SHOP_PAINT_TEXT_1" };
+		ShopOn(player);
 		statWindow stats = Art(Add<statWindow>(player));
 		stats.iconStars = Texs("stele", 4);
 		stats.posBut0 = new Rect(20, 300, 100, 40);
@@ -388,11 +369,6 @@ public static class Scenes
 		Renderer r = Add<Renderer>(g);
 		r.material.SetFloat("_Fadein", fade);
 		return r;
-	}
-
-	static fadeinParams Fade(string name, float speed)
-	{
-		return new fadeinParams { fStyleName = name, texture = Tex(name), minAlpha = 0, maxAlpha = 1, speed = speed };
 	}
 
 	static AudioClip[] Clips(string name, int n) { AudioClip[] c = new AudioClip[n]; for (int i = 0; i < n; i++) c[i] = Clip(name + i); return c; }

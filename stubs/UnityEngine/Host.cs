@@ -27,7 +27,7 @@ namespace UnityEngine
 			Physics.Reset();
 			frame = 0; Time.time = 0; Time.realtimeSinceStartup = 0; Time.timeScale = 1;
 			quit = false; Application.levelToLoad = null;
-			Input.touches.Clear(); Input.axes.Clear(); Input.keysDown.Clear(); Input.accel = Vector3.zero;
+			Input.touches.Clear(); Input.axes.Clear(); Input.keysDown.Clear(); Input.accel = new Vector3(0, 0, -1); // lying flat
 			GUI.drawn = new List<GUIDrawn>(); GUI.click = null; AudioListener.volume = 1;
 			Random.InitState(1);
 		}
@@ -48,11 +48,14 @@ namespace UnityEngine
 		public static void SetAxis(string name, float v) { Input.axes[name] = v; }
 		public static void SetAcceleration(Vector3 a) { Input.accel = a; }
 		public static void PressKey(KeyCode k) { Input.keysDown.Add(k); }
-		// Presses the GUI button that holds this text (or texture name) in the next OnGUI pass.
+		// Presses the GUI button that holds this text (or texture name) in the next OnGUI pass; else
+		// clicks the middle of what was drawn with it (a picture over a button).
 		public static bool Click(string text)
 		{
 			foreach (GUIDrawn d in GUI.drawn)
 				if (d.kind == "button" && (d.text == text || d.image == text)) { GUI.click = d.rect.center; GUI.clickText = text; return true; }
+			foreach (GUIDrawn d in GUI.drawn)
+				if (d.text == text || d.image == text) { ClickAt(d.rect.center); return true; }
 			return false;
 		}
 		public static void ClickAt(Vector2 guiPoint) { GUI.click = guiPoint; GUI.clickText = null; }
