@@ -22,7 +22,7 @@ namespace UnityEngine
 		// Forgets every object and all engine state (a fresh start of the program).
 		public static void Reset()
 		{
-			foreach (GameObject g in objects) g.destroyed = true;
+			foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
 			objects.Clear(); behaviours.Clear(); pendingDestroy.Clear(); coroutines.Clear();
 			Physics.Reset();
 			frame = 0; Time.time = 0; Time.realtimeSinceStartup = 0; Time.timeScale = 1;
