@@ -1,0 +1,116 @@
+// The shop, the LAB (job 28): opened from a level's HUD, its tabs driven with GUI clicks as a player does.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class ShopTests : GameTest
+{
+	// Loads level scene n and starts it with a touch, as LevelTests does.
+	internal static GameObject Play(int n)
+	{
+		Host.LoadLevel(n);
+		Host.Frames(10);
+		Host.SetTouches(new Touch { phase = TouchPhase.Began, position = new Vector2(400, 240) });
+		Host.Frame();
+		Host.SetTouches();
+		return GameObject.FindWithTag("Player");
+	}
+
+	internal static void Click(string text) { Assert.True(Program.Click(text), text); }
+
+	// Presses the i-th button drawn with this text (several rows share one label).
+	internal static void ClickNth(string text, int i)
+	{
+		Host.ClickAt(Host.Drawn.Where(d => d.kind == "button" && d.text == text).ElementAt(i).rect.center);
+		Host.Frame();
+	}
+
+	[Theory]
+	[InlineData("iconOffensive", 0, "campForta", 50)]
+	[InlineData("iconOffensive", 1, "campElectro", 50)]
+	[InlineData("iconDeffensive", 0, "invizibilitate", 50)]
+	[InlineData("iconDeffensive", 1, "nivelScutBomba", 50)]
+	[InlineData("iconSpecials", 0, "controlaerian", 40)]
+	[InlineData("iconSpecials", 1, "incetinitor", 80)]
+	public void UpgradeTabsBuyTheNextLevelWithGold(string tab, int row, string key, int price)
+	{
+		fs.SetInt(key, 1);
+		inventory.Venit(100);
+		GameObject p = Play(3);
+		Click("textButLab");
+		Assert.True(p.GetComponent<shop>().isOpen());
+		Click(tab);
+		Assert.True(Drawn(" " + price));
+		ClickNth("UPGRADE", row);
+		Assert.Equal(2, fs.GetInt(key));
+		Assert.Equal(100 - price, inventory.CatiBani());
+		Host.Frames(60);
+		Assert.Equal(2, fs.GetInt(key + "Aparent"));
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void ShortOfGoldJumpsToTheGoldTabAndAPaidPackBuysTheChosenUpgrade()
+	{
+		inventory.Venit(20);
+		GameObject p = Play(3);
+		Click("textButLab");
+		Click("UPGRADE");
+		Host.Frame();
+		Assert.True(Drawn("You need 10 more GoldBalls!"));
+		Assert.True(Drawn("Visit my friend's blog"));
+		Assert.Equal(0, fs.GetInt("campForta"));
+		Assert.Equal(20, inventory.CatiBani());
+		// the store's callback for a paid pack: only a test calls it, the stand-in store never does
+		p.GetComponent<shop>().ShpCumpara("com.adv.fbl.smallpackgb");
+		Assert.Equal(150, inventory.CatiBani());
+		Assert.True(Said("You've received 30 GoldBalls as a gift!"));
+		Assert.Contains("Force Field | You now have enough Gold Balls. Proceed with the upgrade/buy? | Yes -> MSG_PROCEED_BUY_CUR_PROD", myUtilMgr.lines.Last());
+		Assert.True(Program.Confirm());
+		Assert.Equal(1, fs.GetInt("campForta"));
+		Assert.Equal(120, inventory.CatiBani());
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void StoreCallbackForAnUnknownOrUnpaidItemCreditsNothing()
+	{
+		GameObject p = Play(3);
+		p.GetComponent<shop>().ShpCumpara("com.adv.fbl.nothing");
+		p.GetComponent<shop>().ShpRenunta("com.adv.fbl.smallpackgb");
+		Assert.Equal(0, inventory.CatiBani());
+		Assert.Equal(-1, fs.GetInt("primaCumparatura", -1));
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void PaintJobCostsTenGoldAndApplyPaintsTheBall()
+	{
+		inventory.Venit(15);
+		GameObject p = Play(3);
+		Click("textButLab");
+		Click("iconPaint");
+		Assert.True(Drawn("Camouflage") && Drawn(" 10"));
+		Click("BUY");
+		Assert.Equal(1, fs.GetInt("cumparatVopsea0"));
+		Assert.Equal(5, inventory.CatiBani());
+		Host.Frame();
+		Click("APPLY");
+		Assert.Equal("vopsea0", p.renderer.material.mainTexture.name);
+		Assert.False(p.GetComponent<shop>().isOpen());
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void BlogButtonGivesItsGiftOnce()
+	{
+		Play(3);
+		Click("textButLab");
+		Click("iconGoldBalls");
+		for (int i = 0; i < 2; i++) ClickNth("+10", 1);
+		Assert.Equal(10, inventory.CatiBani());
+		Assert.Equal(2, myUtilMgr.lines.Count(l => l.Contains("[open] blog")));
+		Assert.Equal(1, myUtilMgr.lines.Count(l => l.Contains("You've received a gift of 10 GoldBalls!")));
+		Assert.Empty(Host.errors);
+	}
+}
