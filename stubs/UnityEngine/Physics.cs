@@ -36,11 +36,12 @@ namespace UnityEngine
 		public void AddExplosionForce(float force, Vector3 pos, float radius, float upwards) { AddExplosionForce(force, pos, radius, upwards, ForceMode.Force); }
 		public void AddExplosionForce(float force, Vector3 pos, float radius, float upwards, ForceMode mode)
 		{
-			Vector3 from = pos - Vector3.up * upwards, d = transform.position - from;
-			float dist = d.magnitude;
+			// As in Unity: reach and falloff from the centre; upwards lowers the centre for the direction only.
+			float dist = (transform.position - pos).magnitude;
 			if (radius > 0 && dist > radius) return;
 			float k = radius > 0 ? 1 - dist / radius : 1;
-			AddForce((dist > 0 ? d / dist : Vector3.up) * (force * k), mode);
+			Vector3 d = transform.position - (pos - Vector3.up * upwards);
+			AddForce((d.magnitude > 0 ? d.normalized : Vector3.up) * (force * k), mode);
 		}
 		public void AddTorque(Vector3 t) { if (!isKinematic) angularVelocity += t * (Time.deltaTime / mass); }
 		public void AddRelativeTorque(Vector3 t) { AddTorque(transform.TransformDirection(t)); }
