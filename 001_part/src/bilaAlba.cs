@@ -153,7 +153,7 @@ public class bilaAlba : MonoBehaviour
 		}
 		if (activationRadius != 0)
 		{
-			var direction = base.transform.position - playerTransf.position;
+			var direction = playerTransf.position - base.transform.position;
 			var sqrMagnitude = direction.sqrMagnitude;
 			// The pull applies only when the height gap is below activationDeltaHeight, 0.01 by
 			// default.
@@ -163,8 +163,8 @@ public class bilaAlba : MonoBehaviour
 				// means a reach of about 1.73 units.
 				if (!(sqrMagnitude >= activationRadius))
 				{
-					// Dividing by the squared distance scales the force by 1/distance, so the push
-					// grows as the orb gets closer. The offset goes from the player to the orb.
+					// Dividing by the squared distance scales the force by 1/distance, so the pull
+					// grows as the orb gets closer. The offset goes from the orb to the player.
 					direction /= sqrMagnitude;
 					direction.y = 0f;
 					GetComponent<Rigidbody>().AddForce(direction * magneticAttraction);
