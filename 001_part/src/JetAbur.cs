@@ -45,14 +45,14 @@ public class JetAbur : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// Disabling shuts the jet before clearing autoStart, so it drops to zero emission. Enabling
+	/// Disabling clears autoStart before shutting the jet, so it drops to zero emission. Enabling
 	/// only sets autoStart, and the jet fires again on the next player contact.
 	/// </summary>
 	public virtual void  onExternalEnable ( bool  enab  )		{
+		autoStart = enab;
+		
 		if(!enab)
 			enableJet(enab);
-		
-		autoStart = enab;
 	}
 	
 	public virtual void  enableJet ( bool  bEnable  )		{
