@@ -8,23 +8,8 @@ public abstract class LevelObjectTest : GameTest
 {
 	protected GameObject p;
 
-	// Loads level scene n and starts it as a player does (one tap); p is the Player ball.
-	protected void Play(int n)
-	{
-		Host.LoadLevel(n);
-		Host.Frames(10);
-		Host.SetTouches(new Touch { phase = TouchPhase.Began, position = new Vector2(400, 240) });
-		Host.Frame();
-		Host.SetTouches();
-		p = GameObject.FindWithTag("Player");
-	}
-
-	// Runs frames until cond holds (at most max), true if it did.
-	protected static bool Until(Func<bool> cond, int max)
-	{
-		for (int i = 0; i < max && !cond(); i++) Host.Frame();
-		return cond();
-	}
+	// Starts level scene n as a player does; p is the Player ball.
+	protected void Start(int n) { p = Play(n); }
 
 	// An object of this size at pos: a sphere collider (a trigger or solid), a body if asked, a renderer
 	// at full fade, a sound and a "particles" child.
@@ -58,7 +43,7 @@ public class CollectibleTests : LevelObjectTest
 	[Fact]
 	public void GoldBallPaysOneGoldOnceAndStaysTakenAfterAReload()
 	{
-		Play(3);
+		Start(3);
 		GameObject gold = GameObject.Find("bilaGold_l1_0");
 		Roll(gold.transform.position, 4);
 		Assert.True(Until(() => Drawn("+1 GOLD"), 120));
@@ -80,7 +65,7 @@ public class CollectibleTests : LevelObjectTest
 	[Fact]
 	public void XPBallsGiveTheirXPAndTheWhiteOneDriftsToTheBallWhenNearAndLevel()
 	{
-		Play(3);
+		Start(3);
 		Scenes.Add<bilaNeagra>(Put("bilaNeagra", new Vector3(0, 0.5f, 1.5f), 0.5f, false, true));
 		GameObject white = Put("bilaAlba", new Vector3(-1.2f, 0.5f, 0), 0.5f, false, true);
 		Scenes.Add<bilaAlba>(white).xpAmmount = 20;
@@ -101,7 +86,7 @@ public class CollectibleTests : LevelObjectTest
 	[Fact]
 	public void TimeBonusAddsItsSecondsAndTheLifeBallIsRemovedWhileLivesAreOff()
 	{
-		Play(3);
+		Start(3);
 		GameObject life = Put("bilaBonusViata", new Vector3(0, 0.5f, 3), 0.5f, false, true);
 		Scenes.Add<bilaBonusViata>(life);
 		GameObject time = Put("bilaBonusTimp", new Vector3(0, 0.5f, 1.5f), 0.5f, false, true);
@@ -120,7 +105,7 @@ public class CollectibleTests : LevelObjectTest
 	[Fact]
 	public void GlassBreaksOnlyAboveItsHardnessAndGivesXPForTheSpeed()
 	{
-		Play(3);
+		Start(3);
 		GameObject slow = Put("sticla", new Vector3(0, 0.5f, 1.5f), 0.5f, false, false);
 		Scenes.Add<sticla>(slow).intentionalExplosion = Boom;
 		GameObject fast = Put("sticla", new Vector3(0, 0.5f, 4), 0.5f, false, false);
@@ -142,7 +127,7 @@ public class CollectibleTests : LevelObjectTest
 	public void KeyIsSavedUnderItsNameAndTheTrophyOnceWithItsAchievement()
 	{
 		fs.SetInt("cheieRosie", 1);
-		Play(3);
+		Start(3);
 		GameObject key = Put("cheieRosie", new Vector3(0, 0.5f, 1.5f), 0.5f, true, false);
 		Scenes.Add<motorCircularSimplu>(key);
 		Scenes.Add<cheie>(key);

@@ -6,33 +6,6 @@ using Xunit;
 
 public class GadgetTests : GameTest
 {
-	static GameObject Play(int n) { return ShopTests.Play(n); }
-	static void Click(string text) { ShopTests.Click(text); }
-
-	static bool Until(System.Func<bool> cond, int max)
-	{
-		for (int i = 0; i < max && !cond(); i++) Host.Frame();
-		return cond();
-	}
-
-	// A bomb (bilaBomba) as a level holds one.
-	static GameObject Bomb(Vector3 pos)
-	{
-		GameObject b = new GameObject("bilaBomba");
-		b.transform.position = pos;
-		Scenes.Add<Rigidbody>(b);
-		Scenes.Add<Collider>(b);
-		Scenes.Add<Renderer>(b);
-		Scenes.Add<AudioSource>(b);
-		GameObject light = new GameObject("lumina");
-		light.transform.parent = b.transform;
-		Scenes.Add<Renderer>(light);
-		GameObject boom = new GameObject("explozie");
-		boom.SetActive(false);
-		Scenes.Add<bilaBomba>(b).intentionalExplosion = boom;
-		return b;
-	}
-
 	// A turret with its steam jet child, as a level holds one.
 	static JetAbur Turret(Vector3 pos)
 	{

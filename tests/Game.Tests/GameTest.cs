@@ -28,6 +28,53 @@ public abstract class GameTest : IDisposable
 		if (File.Exists(save)) File.Delete(save);
 	}
 
+	// The main menu, once its screen has slid in and its wheels have stopped.
+	protected static MainMenu Menu()
+	{
+		Host.LoadLevel(1);
+		Host.Frames(150);
+		return GameObject.Find("MainMenuController").GetComponent<MainMenu>();
+	}
+
+	// Loads level scene n and starts it as a player does: one touch once the camera has come in. The Player ball.
+	protected static GameObject Play(int n = 3)
+	{
+		Host.LoadLevel(n);
+		Host.Frames(10);
+		Host.SetTouches(new Touch { phase = TouchPhase.Began, position = new Vector2(400, 240) });
+		Host.Frame();
+		Host.SetTouches();
+		return GameObject.FindWithTag("Player");
+	}
+
+	// A bomb (bilaBomba), as a level holds one.
+	protected static GameObject Bomb(Vector3 pos)
+	{
+		GameObject b = new GameObject("bilaBomba");
+		b.transform.position = pos;
+		Scenes.Add<Rigidbody>(b);
+		Scenes.Add<Collider>(b);
+		Scenes.Add<Renderer>(b);
+		Scenes.Add<AudioSource>(b);
+		GameObject light = new GameObject("lumina");
+		light.transform.parent = b.transform;
+		Scenes.Add<Renderer>(light);
+		GameObject boom = new GameObject("explozie");
+		boom.SetActive(false);
+		Scenes.Add<bilaBomba>(b).intentionalExplosion = boom;
+		return b;
+	}
+
+	// Presses the on-screen button with this text (or picture) as a player does.
+	protected static void Click(string text) { Assert.True(Program.Click(text), text); }
+
+	// Runs frames until cond holds (at most max), true if it did.
+	protected static bool Until(Func<bool> cond, int max)
+	{
+		for (int i = 0; i < max && !cond(); i++) Host.Frame();
+		return cond();
+	}
+
 	// The native layer's lines that hold this text.
 	protected static bool Said(string text) { return myUtilMgr.lines.Any(l => l.Contains(text)); }
 

@@ -18,7 +18,7 @@ public class HazardTests : LevelObjectTest
 	[Fact]
 	public void MineArmsOnTouchBlinksFasterAndExplodesAfterItsDelay()
 	{
-		Play(3);
+		Start(3);
 		GameObject mine = Put("Mina", new Vector3(0, 0.5f, 1.5f), 0.5f, false, false);
 		Mina m = Scenes.Add<Mina>(mine);
 		m.myAudioSource = mine.GetComponent<AudioSource>();
@@ -52,7 +52,7 @@ public class HazardTests : LevelObjectTest
 	public void BombPullsTowardAVisibleBallAndExplodesOnContactTheShieldTakingTheBlast()
 	{
 		fs.SetInt("invizibilitate", 1);
-		Play(3);
+		Start(3);
 		Assert.True(Program.Click("butInv1"));
 		Host.Frame();
 		GameObject b = Put("bilaBomba", new Vector3(1.2f, 0.5f, 0), 1, false, true);
@@ -75,7 +75,7 @@ public class HazardTests : LevelObjectTest
 	[Fact]
 	public void LaserBeamEndsAtTheBallAndSignalsTheAlarm()
 	{
-		Play(3);
+		Start(3);
 		GameObject beam = new GameObject("laser");
 		beam.transform.position = new Vector3(-3, 0.5f, 0);
 		beam.transform.rotation = Quaternion.LookRotation(Vector3.right);
@@ -116,7 +116,7 @@ public class HazardTests : LevelObjectTest
 	public void TurretsTurnTowardTheBallAndAnEMPBreaksThemForAWhile()
 	{
 		fs.SetInt("campElectro", 1);
-		Play(3);
+		Start(3);
 		Tureta a = Turret<Tureta>(new Vector3(3, 0.5f, 0));
 		a.textBase = new Texture { name = "turetaBaza" };
 		a.texCursors = new[] { a.textBase, a.textBase };
@@ -148,7 +148,7 @@ public class HazardTests : LevelObjectTest
 	[Fact]
 	public void SteamJetPushesTheBallUpWhileTheSequencerRunsIt()
 	{
-		Play(3);
+		Start(3);
 		GameObject g = Put("JetAbur", Vector3.zero, 8, true, false);
 		JetAbur jet = Scenes.Add<JetAbur>(g);
 		jet.emittor = Scenes.Add<ParticleEmitter>(g);
@@ -173,7 +173,7 @@ public class HazardTests : LevelObjectTest
 	[Fact]
 	public void CannonsFireTheirAmmoWhileTheBallIsNearAndTheRainOneAlways()
 	{
-		Play(3);
+		Start(3);
 		GameObject shot = new GameObject("ghiulea");
 		shot.SetActive(false);
 		Scenes.Add<Rigidbody>(shot);
@@ -210,7 +210,7 @@ public class HazardTests : LevelObjectTest
 	[Fact]
 	public void EarthquakeShakesTheCameraAndPushesTheBodiesAround()
 	{
-		Play(3);
+		Start(3);
 		GameObject g = Put("cutremur", new Vector3(0, 0.5f, 2), 2, true, false);
 		cutremur quake = Scenes.Add<cutremur>(g);
 		quake.myAudioSource = g.GetComponent<AudioSource>();
@@ -229,7 +229,7 @@ public class HazardTests : LevelObjectTest
 	public void WaterSplashesAFallingBallAndRespawnsItWithoutPenalty()
 	{
 		inventory.VenitXP(100);
-		Play(3);
+		Start(3);
 		Host.Frames(120);
 		GameObject water = GameObject.Find("apa");
 		p.transform.position = water.transform.position + new Vector3(1, 3, 0);

@@ -6,16 +6,6 @@ using Xunit;
 
 public class LevelTests : GameTest
 {
-	// Loads level scene n and starts it as a player does: one tap once the camera has come in.
-	static GameObject Play(int n)
-	{
-		Host.LoadLevel(n);
-		Host.Frames(10);
-		Touch(TouchPhase.Began);
-		Host.SetTouches();
-		return GameObject.FindWithTag("Player");
-	}
-
 	// One frame with one finger on the screen (a vertical drag of dy pixels when Moved).
 	static void Touch(TouchPhase phase, float dy = 0)
 	{
@@ -23,14 +13,6 @@ public class LevelTests : GameTest
 		Host.Frame();
 	}
 
-	static void Click(string text) { Assert.True(Program.Click(text), text); }
-
-	// Runs frames until cond holds (at most max), true if it did.
-	static bool Until(System.Func<bool> cond, int max)
-	{
-		for (int i = 0; i < max && !cond(); i++) Host.Frame();
-		return cond();
-	}
 
 	[Fact]
 	public void LevelWaitsForATouchThenRunsItsTimer()
@@ -176,24 +158,6 @@ public class LevelTests : GameTest
 		Assert.True(Until(() => Drawn("SUCCESS - BOMB DEFUSED!"), 120));
 		Assert.Equal(1, fs.GetInt("descuiat4"));
 		Assert.Empty(Host.errors);
-	}
-
-	// A bomb (bilaBomba) placed before the level ball, as a level holds one.
-	static GameObject Bomb(Vector3 pos)
-	{
-		GameObject b = new GameObject("bilaBomba");
-		b.transform.position = pos;
-		Scenes.Add<Rigidbody>(b);
-		Scenes.Add<Collider>(b);
-		Scenes.Add<Renderer>(b);
-		Scenes.Add<AudioSource>(b);
-		GameObject light = new GameObject("lumina");
-		light.transform.parent = b.transform;
-		Scenes.Add<Renderer>(light);
-		GameObject boom = new GameObject("explozie");
-		boom.SetActive(false);
-		Scenes.Add<bilaBomba>(b).intentionalExplosion = boom;
-		return b;
 	}
 
 	[Fact]

@@ -6,14 +6,6 @@ using Xunit;
 
 public class MenuTests : GameTest
 {
-	// The main menu, once its screen has slid in and its wheels have stopped.
-	static MainMenu Menu()
-	{
-		Host.LoadLevel(1);
-		Host.Frames(150);
-		return GameObject.Find("MainMenuController").GetComponent<MainMenu>();
-	}
-
 	// Taps a 3D button and runs the frames its press and its handler take.
 	static void Tap(string name, int frames = 60) { Assert.True(Program.Tap(name)); Host.Frames(frames); }
 

@@ -6,16 +6,6 @@ using Xunit;
 public class MoverTests : GameTest
 {
 	// Loads level scene 3 and starts it as a player does: one tap once the camera has come in.
-	internal static GameObject Play()
-	{
-		Host.LoadLevel(3);
-		Host.Frames(10);
-		Host.SetTouches(new Touch { phase = TouchPhase.Began, position = new Vector2(400, 240) });
-		Host.Frame();
-		Host.SetTouches();
-		return GameObject.FindWithTag("Player");
-	}
-
 	// A new object of this size at pos with these engine parts.
 	internal static GameObject Obj(string name, Vector3 pos, float size, params System.Type[] parts)
 	{
@@ -33,12 +23,6 @@ public class MoverTests : GameTest
 		return g;
 	}
 
-	// Runs frames until cond holds (at most max), true if it did.
-	internal static bool Until(System.Func<bool> cond, int max)
-	{
-		for (int i = 0; i < max && !cond(); i++) Host.Frame();
-		return cond();
-	}
 
 	static void Near(Vector3 want, Vector3 got, float tol = 0.05f) { Assert.True((want - got).magnitude < tol, want + " != " + got); }
 

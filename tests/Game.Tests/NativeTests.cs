@@ -8,23 +8,6 @@ using Xunit;
 
 public class NativeTests : GameTest
 {
-	// The main menu, settled.
-	static void Menu()
-	{
-		Host.LoadLevel(1);
-		Host.Frames(150);
-	}
-
-	// Loads level scene n and starts it with a touch.
-	static void Play(int n)
-	{
-		Host.LoadLevel(n);
-		Host.Frames(10);
-		Host.SetTouches(new Touch { phase = TouchPhase.Began, position = new Vector2(400, 240) });
-		Host.Frame();
-		Host.SetTouches();
-	}
-
 	// What the native layer does: the message goes to the object holding playerMesaje, then a frame runs.
 	static void Send(string msg, string method = "Mesaje")
 	{

@@ -6,18 +6,6 @@ using Xunit;
 public class ShopTests : GameTest
 {
 	// Loads level scene n and starts it with a touch, as LevelTests does.
-	internal static GameObject Play(int n)
-	{
-		Host.LoadLevel(n);
-		Host.Frames(10);
-		Host.SetTouches(new Touch { phase = TouchPhase.Began, position = new Vector2(400, 240) });
-		Host.Frame();
-		Host.SetTouches();
-		return GameObject.FindWithTag("Player");
-	}
-
-	internal static void Click(string text) { Assert.True(Program.Click(text), text); }
-
 	// Presses the i-th button drawn with this text (several rows share one label).
 	internal static void ClickNth(string text, int i)
 	{
