@@ -69,8 +69,6 @@ namespace UnityEngine
 			return new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
 		}
 
-		public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
-
 		// Rotation whose local axes are (right, up, forward) = (X, Y, Z) below: it maps Vector3.forward to forward.
 		public static Quaternion LookRotation(Vector3 forward, Vector3 up)
 		{

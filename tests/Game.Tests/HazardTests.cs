@@ -78,7 +78,7 @@ public class HazardTests : LevelObjectTest
 		Start(3);
 		GameObject beam = new GameObject("laser");
 		beam.transform.position = new Vector3(-3, 0.5f, 0);
-		beam.transform.rotation = Quaternion.LookRotation(Vector3.right);
+		beam.transform.rotation = Quaternion.LookRotation(Vector3.right, Vector3.up);
 		Scenes.Add<LineRenderer>(beam);
 		laser l = Scenes.Add<laser>(beam);
 		l.myAudioSource = Scenes.Add<AudioSource>(beam);
