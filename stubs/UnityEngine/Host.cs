@@ -14,7 +14,6 @@ namespace UnityEngine
 		internal static List<Behaviour> behaviours = new List<Behaviour>();
 		internal static List<Object> pendingDestroy = new List<Object>();
 		static List<Coroutine> coroutines = new List<Coroutine>();
-		internal static long nextOrder;
 		internal static int frame;
 		public static bool quit;
 		public static readonly Dictionary<int, Action> scenes = new Dictionary<int, Action>();
@@ -23,9 +22,8 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
-			objects.Clear(); behaviours.Clear(); pendingDestroy.Clear(); coroutines.Clear();
-			Physics.Reset();
-			frame = 0; Time.time = 0; Time.realtimeSinceStartup = 0; Time.timeScale = 1;
+			ClearScene();
+			frame = 0; Time.time = 0; Time.realtimeSinceStartup = 0;
 			quit = false; Application.levelToLoad = null;
 			Input.touches.Clear(); Input.axes.Clear(); Input.keysDown.Clear(); Input.accel = new Vector3(0, 0, -1); // lying flat
 			GUI.drawn = new List<GUIDrawn>(); GUI.click = null; AudioListener.volume = 1;
@@ -36,11 +34,16 @@ namespace UnityEngine
 		public static void LoadLevel(int i)
 		{
 			foreach (GameObject g in objects.ToArray()) DestroyNow(g);
+			ClearScene();
+			Application.loadedLevel = i;
+			scenes[i]();
+		}
+
+		static void ClearScene()
+		{
 			objects.Clear(); behaviours.Clear(); coroutines.Clear(); pendingDestroy.Clear();
 			Physics.Reset();
 			Time.timeScale = 1;
-			Application.loadedLevel = i;
-			scenes[i]();
 		}
 
 		// --- input ---
@@ -158,7 +161,7 @@ namespace UnityEngine
 		// --- objects ---
 		internal static void Deactivated(GameObject g)
 		{
-			foreach (Component c in g.components) if (c is MonoBehaviour mb && mb.enabled) Invoke(mb, "OnDisable", null);
+			foreach (Component c in g.components.ToArray()) if (c is MonoBehaviour mb && mb.enabled) Invoke(mb, "OnDisable", null);
 		}
 
 		internal static void DestroyNow(Object o)
@@ -167,7 +170,7 @@ namespace UnityEngine
 			if (o is GameObject g)
 			{
 				foreach (Transform child in g.transform.children.ToArray()) DestroyNow(child.gameObject);
-				foreach (Component c in g.components.ToArray()) if (c is MonoBehaviour mb && mb.enabled && g.activeInHierarchy) Invoke(mb, "OnDisable", null);
+				if (g.activeInHierarchy) Deactivated(g);
 				foreach (Component c in g.components) { c.destroyed = true; if (c is Behaviour b) behaviours.Remove(b); }
 				g.destroyed = true;
 				if (g.transform.parent != null) g.transform.parent.children.Remove(g.transform);

@@ -89,7 +89,6 @@ namespace UnityEngine
 		void Attach(Component c)
 		{
 			c.gameObject = this;
-			c.order = Host.nextOrder++;
 			components.Add(c);
 			if (c is Behaviour b) Host.behaviours.Add(b);
 		}
@@ -133,7 +132,6 @@ namespace UnityEngine
 
 	public class Component : Object
 	{
-		internal long order;
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
 		public Rigidbody rigidbody { get { return gameObject.GetComponent<Rigidbody>(); } }

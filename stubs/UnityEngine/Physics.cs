@@ -145,23 +145,20 @@ namespace UnityEngine
 					if ((!ra && !rb) || (ra && ra == rb)) continue;
 					if ((a.transform.position - b.transform.position).magnitude < a.radius + b.radius) now.Add((a, b));
 				}
-			foreach ((Collider a, Collider b) in now)
-			{
-				bool trigger = a.isTrigger || b.isTrigger, was = touching.Contains((a, b));
-				if (trigger) Send(a, b, was ? "OnTriggerStay" : "OnTriggerEnter", null);
-				else Send(a, b, was ? "OnCollisionStay" : "OnCollisionEnter", null);
-			}
+			foreach ((Collider a, Collider b) in now) Send(a, b, touching.Contains((a, b)) ? "Stay" : "Enter");
 			foreach ((Collider a, Collider b) in touching)
-				if (!now.Contains((a, b)) && a.live && b.live) Send(a, b, a.isTrigger || b.isTrigger ? "OnTriggerExit" : "OnCollisionExit", null);
+				if (!now.Contains((a, b)) && a.live && b.live) Send(a, b, "Exit");
 			touching.Clear();
 			touching.UnionWith(now);
 		}
 
-		static void Send(Collider a, Collider b, string msg, object unused)
+		// OnTrigger<phase> when either collider is a trigger, else OnCollision<phase>, to both objects.
+		static void Send(Collider a, Collider b, string phase)
 		{
-			bool trig = msg.StartsWith("OnTrigger");
-			Deliver(a, b, msg, trig);
-			Deliver(b, a, msg, trig);
+			bool trigger = a.isTrigger || b.isTrigger;
+			string msg = (trigger ? "OnTrigger" : "OnCollision") + phase;
+			Deliver(a, b, msg, trigger);
+			Deliver(b, a, msg, trigger);
 		}
 
 		static void Deliver(Collider self, Collider other, string msg, bool trigger)
@@ -175,8 +172,7 @@ namespace UnityEngine
 				Vector3 d = (other.transform.position - self.transform.position).normalized;
 				arg = new Collision { collider = other, relativeVelocity = vo - vs, contacts = new[] { new ContactPoint { point = self.transform.position + d * self.radius } } };
 			}
-			foreach (Component c in self.gameObject.components.ToArray())
-				if (c is MonoBehaviour mb && !mb.destroyed) Host.Invoke(mb, msg, arg);
+			self.gameObject.SendMessage(msg, arg, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 }
