@@ -67,16 +67,22 @@ public static class Program
 		Host.Frame();
 	}
 
-	// The confirm button of the last native dialog: its message goes to Mesaje on the object holding playerMesaje.
+	// The confirm button of the last native dialog: its message goes to Mesaje, as the phone sends it.
 	public static bool Confirm()
 	{
 		string msg = myUtilMgr.lastConfirm;
 		myUtilMgr.lastConfirm = null;
 		if (msg == null) return false;
-		foreach (GameObject g in Host.Objects)
-			if (g.GetComponent<playerMesaje>()) g.SendMessage("Mesaje", msg, SendMessageOptions.DontRequireReceiver);
-		Host.Frame();
+		Native("Mesaje", msg);
 		return true;
+	}
+
+	// What the native layer does to answer: msg goes to method on the object holding playerMesaje, then a frame runs.
+	public static void Native(string method, string msg)
+	{
+		foreach (GameObject g in Host.Objects)
+			if (g.GetComponent<playerMesaje>()) g.SendMessage(method, msg, SendMessageOptions.DontRequireReceiver);
+		Host.Frame();
 	}
 
 	static void Show()

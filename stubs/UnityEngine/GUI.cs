@@ -50,6 +50,7 @@ namespace UnityEngine
 		internal static void BeginPass()
 		{
 			drawn = new List<GUIDrawn>();
+			clickUsed = false;
 			matrix = Matrix4x4.identity;
 			enabled = true;
 			groups.Clear();

@@ -90,7 +90,6 @@ namespace UnityEngine
 			foreach (Behaviour b in behaviours.ToArray())
 				if (b is AudioSource a && a.isPlaying) a.time += Time.deltaTime;
 			GUI.BeginPass();
-			GUI.clickUsed = false;
 			Each("OnGUI");
 			GUI.click = null;
 			Input.keysDown.Clear();

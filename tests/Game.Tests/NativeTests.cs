@@ -9,12 +9,7 @@ using Xunit;
 public class NativeTests : GameTest
 {
 	// What the native layer does: the message goes to the object holding playerMesaje, then a frame runs.
-	static void Send(string msg, string method = "Mesaje")
-	{
-		foreach (GameObject g in Host.Objects)
-			if (g.GetComponent<playerMesaje>()) g.SendMessage(method, msg, SendMessageOptions.DontRequireReceiver);
-		Host.Frame();
-	}
+	static void Send(string msg, string method = "Mesaje") { Program.Native(method, msg); }
 
 	static int Count(string text) { return myUtilMgr.lines.Count(l => l.Contains(text)); }
 	static Vector3 Pos(string name) { return GameObject.Find(name).transform.position; }
