@@ -15,6 +15,8 @@ public class Splash : MonoBehaviour
 	
 	public virtual System.Collections.IEnumerator Start()
 	{
+		fs.SetInt("nrLansari",fs.GetInt("nrLansari",0)+1);
+		fs.FlushSave();
 		// Waits two frames before loading level 1, so Awake and the first frames of this scene
 		// finish before the switch.
 		yield return null;

@@ -27,6 +27,21 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
+	public void EachLaunchIsCountedAndTheFifthOpensTheShareLinks()
+	{
+		for (int launch = 1; launch <= 5; launch++)
+		{
+			Host.Reset();
+			PreviewLabs.PlayerPrefs.Load();
+			Host.LoadLevel(0);
+			Host.Frames(200);
+			Assert.Equal(launch, fs.GetInt("nrLansari"));
+			Assert.Equal(launch == 5, At("pistonShare", 7.5f, 0, 0));
+		}
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
 	public void MainMenuSlidesItsButtonsInAndAppliesTheSavedMute()
 	{
 		fs.SetInt("optsMUTE", 1);
