@@ -367,9 +367,9 @@ public class shop : MonoBehaviour {
 				audioS.PlayOneShot(sfxTap, 1.0f);
 				ShowShop( false );
 				bTutorial = false;
-				if( theHud.getTutorialShopStep() > 0 && theHud.getTutorialShopStep() < 4 ) {
+				if( theHud && theHud.getTutorialShopStep() > 0 && theHud.getTutorialShopStep() < 4 ) {
 					theHud.setTutorialShopStep(1);
-				} else if( theHud.getTutorialShopStep() == 4 ) {
+				} else if( theHud && theHud.getTutorialShopStep() == 4 ) {
 					theHud.setTutorialShopStep(5);
 					theHud.RefreshButtonsVisibility();
 					fs.SetInt("tutShopComplete", 1);
@@ -517,11 +517,11 @@ public class shop : MonoBehaviour {
 								audioS.PlayOneShot(sfxBuyUpgrade, 1.0f);
 								myUtilMgr.trackEv( "lab", "ok", "0_0" );
 								
-								if( theHud.getTutorialShopStep() == 3 ) {
+								if( theHud && theHud.getTutorialShopStep() == 3 ) {
 									theHud.setTutorialShopStep(4);
 								}
 							} else {
-								if( theHud.getTutorialShopStep() == 3 ) {
+								if( theHud && theHud.getTutorialShopStep() == 3 ) {
 									theHud.setTutorialShopStep(4);
 									StartCoroutine( AnimateLevel( 0, "campFortaAparent" ) );
 									fs.SetInt( "campForta", 1 );
@@ -761,7 +761,7 @@ public class shop : MonoBehaviour {
 						x = getPotatoes(p + 1) + 30;
 						if( inventory.CatiBani() >= x ) {
 							fs.SetInt( "incetinitor", p + 1 );
-							gameController.updateTimerSpeedFactor();
+							if( gameController ) gameController.updateTimerSpeedFactor();
 							inventory.Venit(-x);
 							audioS.PlayOneShot(sfxBuyUpgrade, 1.0f);
 							StartCoroutine(AnimateLevel(p, "incetinitorAparent"));

@@ -61,6 +61,40 @@ public class ShopTests : GameTest
 	}
 
 	[Fact]
+	public void TheMenuShopSellsAndClosesWithoutAHud()
+	{
+		inventory.Venit(90);
+		fs.SetInt("descuiat3", 1);
+		fs.SetInt("deCateOriALuatUnlock", 3);
+		Menu();
+		shop s = GameObject.FindWithTag("Player").GetComponent<shop>();
+		Program.Tap("butPlay");
+		Host.Frames(200);
+		Program.Tap("butLevel4");
+		Host.Frames(60);
+		Assert.True(Program.Confirm());
+		Host.Frame();
+		Assert.True(s.isOpen() && Drawn("You need 30 more GoldBalls!"));
+		Click("iconOffensive");
+		Click("UPGRADE");
+		PreviewLabs.PlayerPrefs.Load();
+		Assert.Equal(1, fs.GetInt("campForta"));
+		Assert.Equal(60, inventory.CatiBani());
+		Click("iconSpecials");
+		ClickNth("UPGRADE", 1);
+		Assert.Equal(1, fs.GetInt("incetinitor"));
+		Assert.Equal(0, inventory.CatiBani());
+		Click("iconOffensive");
+		Click("UPGRADE");
+		Host.Frame();
+		Assert.True(Drawn("You need 50 more GoldBalls!"));
+		Click("iconButClose");
+		Assert.False(s.isOpen());
+		Assert.Contains("Unlock For 120 Gold Balls?", myUtilMgr.lines.Last());
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
 	public void StoreCallbackForAnUnknownOrUnpaidItemCreditsNothing()
 	{
 		GameObject p = Play(3);
