@@ -926,7 +926,7 @@ public class shop : MonoBehaviour {
 						GUI.Label( posDescriere, gConst.getText("S_SHOP_PAINT_DESC_1"), bkDescriere );
 				}
 				
-				if( cumparaAcum ) {
+				if( cumparaAcum || gBuyCurItem ) {
 					gBuyCurItem = false;
 					cumparaAcum = false;
 					p = fs.GetInt( "cumparatVopsea" + (curPaintPage * 2 + curSlot), 0 );
@@ -1034,7 +1034,6 @@ public class shop : MonoBehaviour {
 				if( cashNeeded <= 0 ) {
 					cashNeeded = -1;
 					if( closeOnEnoughCash ) {
-						buyUnlockOrShowDialog();
 						ShowShop( false );
 					} else {
 						RestoreProductSelection( true );

@@ -95,6 +95,38 @@ public class ShopTests : GameTest
 	}
 
 	[Fact]
+	public void APaidPackChargesAPendingMenuUnlockOnceAndBuysTheChosenPaint()
+	{
+		inventory.Venit(50);
+		fs.SetInt("descuiat3", 1);
+		fs.SetInt("deCateOriALuatUnlock", 1);
+		Menu();
+		Program.Tap("butPlay");
+		Host.Frames(200);
+		Program.Tap("butLevel4");
+		Host.Frames(60);
+		Assert.True(Program.Confirm());
+		GameObject.FindWithTag("Player").GetComponent<shop>().ShpCumpara("com.adv.fbl.smallpackgb");
+		Host.Frame();
+		Assert.Equal(4, Application.loadedLevel);
+		Assert.Equal(120, inventory.CatiBani());
+		Assert.Equal(2, fs.GetInt("deCateOriALuatUnlock"));
+
+		inventory.Venit(5 - inventory.CatiBani());
+		GameObject p = Play(3);
+		Click("textButLab");
+		Click("iconPaint");
+		Click("BUY");
+		p.GetComponent<shop>().ShpCumpara("com.adv.fbl.smallpackgb");
+		Assert.True(Program.Confirm());
+		Assert.Equal(1, fs.GetInt("cumparatVopsea0"));
+		Assert.Equal(95, inventory.CatiBani());
+		Click("iconOffensive");
+		Assert.Equal(0, fs.GetInt("campForta"));
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
 	public void StoreCallbackForAnUnknownOrUnpaidItemCreditsNothing()
 	{
 		GameObject p = Play(3);
