@@ -342,7 +342,7 @@ public class playerMesaje : MonoBehaviour
 				fs.FlushSave();
 			}
 			else
-				myUtilMgr.showToast(ckShrinked.Substring(2,
+				myUtilMgr.showToast(msg.Substring(21,
 				int.Parse(ckShrinked.Substring(0,2), System.Globalization.NumberStyles.HexNumber)
 				));
 		}

@@ -37,8 +37,8 @@ public class NativeTests : GameTest
 		Send("MSG_USECOUPON|");
 		Assert.Equal(2, Count("[toast] Invalid coupon code"));
 		Assert.False(Said("[server] coupon"));
-		Send("MSG_RESPONSECOUPON|04Used00");
-		Assert.Equal("[toast] Used", myUtilMgr.lines.Last());
+		Send("MSG_RESPONSECOUPON|07Expired");
+		Assert.Equal("[toast] Expired", myUtilMgr.lines.Last());
 		Assert.Equal(0, inventory.CatiBani());
 		Assert.Empty(Host.errors);
 	}
