@@ -487,10 +487,10 @@ public class hud : MonoBehaviour
 				} else shownBombShieldLevel = targetBombShieldLevel;
 				
 				procent = shownBombShieldLevel / 100;
+				imgIndex = 3;
 				
-				// drawRect and imgIndex carry on from the invisibility meter above. If both meters
-				// show in the same frame, the second is offset twice and its sprite index goes on
-				// counting down from the first, which can go below 0.
+				// drawRect carries on from the invisibility meter above. If both meters
+				// show in the same frame, the second is offset twice.
 				GUI.DrawTexture( drawRect ,textBase[1] );
 				
 				drawRect.x += offsetCursorRect.x;

@@ -99,6 +99,20 @@ public class GadgetTests : GameTest
 	}
 
 	[Fact]
+	public void ShieldMeterPicksItsOwnSpriteWhileTheInvisibilityMeterShows()
+	{
+		fs.SetInt("nivelScutBomba", 3);
+		fs.SetInt("invizibilitate", 1);
+		GameObject p = Play(3);
+		Bomb(p.transform.position + new Vector3(1.2f, 0, 0));
+		Assert.True(Until(() => !Drawn("100%"), 120));
+		Click("butInv1");
+		Host.Frames(55);
+		Assert.Equal(new[] { "cursorBaza0", "cursor0", "cursorBaza1", "cursor2" }, Host.Drawn.Where(d => d.image.StartsWith("cursor")).Select(d => d.image));
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
 	public void ButtonMilestoneShowsTheAchievementGivesGoldAndCountsTheAlertOnce()
 	{
 		fs.SetInt("campElectro", 1);
