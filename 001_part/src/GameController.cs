@@ -679,6 +679,7 @@ public class GameController : MonoBehaviour
 						theHud.showReward("-1 LIFE", transform.position, 2, -1, Color.red);
 					}
 			}
+			else isRespawnInProgress = false;
 		}
 		else // No lives left
 		{

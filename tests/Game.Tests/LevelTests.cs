@@ -145,6 +145,7 @@ public class LevelTests : GameTest
 		p.rigidbody.velocity = new Vector3(0, 0, -500);
 		Host.Frames(20);
 		Assert.Equal(check, p.transform.position);
+		Assert.True(Until(() => inventory.CatXP() == 491, 120));
 		Assert.Empty(Host.errors);
 	}
 
