@@ -52,11 +52,11 @@ public class GateTests : GameTest
 	}
 
 	[Fact]
-	public void KeyGateAsksForTheKeyThenOpensWithTheSavedKey()
+	public void KeyGateAsksForTheKeyThenOpensWithTheSavedKeyAndPaysItsXP()
 	{
 		GameObject p = Play();
 		triggerCuCheie g = Scenes.Add<triggerCuCheie>(Zone("usaCheie", new Vector3(0, 0.5f, 3), 2));
-		g.cheieNecesara = "cheieRosie"; g.displayTime = 1;
+		g.cheieNecesara = "cheieRosie"; g.displayTime = 1; g.awardXP = 15;
 		Door d = NewDoor();
 		g.unlockSignals.RegisterReceiver(d.gameObject, "Deschide", 0, null);
 		In(p, true, 10);
@@ -68,6 +68,7 @@ public class GateTests : GameTest
 		fs.SetInt("cheieRosie", 1);
 		In(p, true, 60);
 		Assert.True(d.transform.position.y > 3 && !text.isVisibleNow());
+		Assert.True(Until(() => inventory.CatXP() == 15, 120));
 		Assert.Empty(Host.errors);
 	}
 
