@@ -5,7 +5,6 @@ using Xunit;
 
 public class MoverTests : GameTest
 {
-	// Loads level scene 3 and starts it as a player does: one tap once the camera has come in.
 	// A new object of this size at pos with these engine parts.
 	internal static GameObject Obj(string name, Vector3 pos, float size, params System.Type[] parts)
 	{
@@ -247,6 +246,36 @@ public class MoverTests : GameTest
 		g.SendMessage("OnTrigger");
 		Host.Frames(15);
 		Assert.True(g.transform.position.y < -0.4f);
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void WaypointsHideAndThePathGivesTheNextCircularOrPingPongAndTheClosest()
+	{
+		GameObject p = Play();
+		Transform[] pts = new Transform[3];
+		for (int i = 0; i < 3; i++)
+		{
+			GameObject w = Obj("waypoint" + i, p.transform.position + new Vector3(6 - 3 * i, 0, 0), 0.2f, typeof(Renderer));
+			Scenes.Add<waypoint>(w);
+			pts[i] = w.transform;
+		}
+		waypointPath path = Scenes.Add<waypointPath>(Obj("path", new Vector3(-5, 0, 0), 1));
+		path.Waypoints = pts;
+		Host.Frame();
+		Assert.All(pts, t => Assert.False(t.renderer.enabled));
+		string Next(int n)
+		{
+			string s = "";
+			for (int i = 0; i < n; i++) s += System.Array.IndexOf(pts, path.GetNextWaypoint(path.transform));
+			return s;
+		}
+		Assert.Equal("01201", Next(5));
+		path.isCircular = false;
+		path.currentWaypoint = -1;
+		Assert.Equal("0121012", Next(7));
+		Assert.Same(pts[2], path.GetClosestWaypoint(p.transform));
+		Assert.Equal("1", Next(1));
 		Assert.Empty(Host.errors);
 	}
 

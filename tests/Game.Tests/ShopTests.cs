@@ -5,7 +5,6 @@ using Xunit;
 
 public class ShopTests : GameTest
 {
-	// Loads level scene n and starts it with a touch, as LevelTests does.
 	// Presses the i-th button drawn with this text (several rows share one label).
 	internal static void ClickNth(string text, int i)
 	{
