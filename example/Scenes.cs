@@ -214,7 +214,8 @@ public static class Scenes
 	// ---- 2-14: the levels (14 is the training level) --------------------------------------------------
 	// One plain layout shared by every level: the Player ball at the start, the camera behind it, a
 	// checkpoint, gold balls beside the path, the level ball (bilaNivel) before the water it must reach,
-	// a fall-off plane (restart) below. Scene 2 adds the tutorial trigger, 14 the training triggers.
+	// a fall-off area (restart) at the table's side, at rolling height (nothing falls here). Scene 2 adds
+	// the tutorial trigger, 14 the training triggers.
 	static void LevelScene(int n)
 	{
 		float d = 0.2f * (n - 2); // the far part of the layout moves a little from level to level
@@ -311,7 +312,7 @@ public static class Scenes
 		bn.intentionalExplosion = boom;
 		bn.fortaExpl = 10;
 
-		// checkpoint, water, fall-off plane
+		// checkpoint, water, fall-off area
 		GameObject check = Obj("checkpoint", null, new Vector3(0, 0.5f, 6));
 		check.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
 		Add<Collider>(check).isTrigger = true;
@@ -324,7 +325,7 @@ public static class Scenes
 		Add<AudioSource>(water);
 		Add<ParticleSystem>(Obj("particles", water.transform, Vector3.zero));
 		Art(Add<splash_apa>(water));
-		GameObject fall = Obj("restart", null, new Vector3(0, -6, 8));
+		GameObject fall = Obj("restart", null, new Vector3(7, 0.5f, 8));
 		fall.transform.localScale = new Vector3(6, 6, 6);
 		Add<Collider>(fall).isTrigger = true;
 		Add<restart>(fall).delay = 0.5f;

@@ -1,6 +1,7 @@
 // Plain stand-in for Unity's physics: forces change velocity, velocity moves the body, no gravity and
-// no collision response. Colliders are spheres of radius half the largest localScale; their overlaps
-// send the trigger and collision messages. Unity does not exist on this machine.
+// no friction. Colliders are spheres of radius half the largest localScale; their overlaps send the
+// trigger and collision messages, and two free solid bodies that first touch hit elastically.
+// Unity does not exist on this machine.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -145,11 +146,27 @@ namespace UnityEngine
 					if ((!ra && !rb) || (ra && ra == rb)) continue;
 					if ((a.transform.position - b.transform.position).magnitude < a.radius + b.radius) now.Add((a, b));
 				}
-			foreach ((Collider a, Collider b) in now) Send(a, b, touching.Contains((a, b)) ? "Stay" : "Enter");
+			foreach ((Collider a, Collider b) in now)
+			{
+				bool first = !touching.Contains((a, b));
+				Send(a, b, first ? "Enter" : "Stay");
+				if (first && !a.isTrigger && !b.isTrigger) Hit(a.attachedRigidbody, b.attachedRigidbody);
+			}
 			foreach ((Collider a, Collider b) in touching)
 				if (!now.Contains((a, b)) && a.live && b.live) Send(a, b, "Exit");
 			touching.Clear();
 			touching.UnionWith(now);
+		}
+
+		// The one collision response: the velocities along the line of centres change as in an elastic
+		// hit of the two masses (equal masses exchange them). Kinematic or missing bodies take no part.
+		static void Hit(Rigidbody a, Rigidbody b)
+		{
+			if (!a || !b || a.isKinematic || b.isKinematic) return;
+			Vector3 n = (b.transform.position - a.transform.position).normalized;
+			float ua = Vector3.Dot(a.velocity, n), ub = Vector3.Dot(b.velocity, n), m = a.mass + b.mass;
+			a.velocity += n * (2 * b.mass * (ub - ua) / m);
+			b.velocity += n * (2 * a.mass * (ua - ub) / m);
 		}
 
 		// OnTrigger<phase> when either collider is a trigger, else OnCollision<phase>, to both objects.

@@ -214,6 +214,8 @@ public class GadgetTests : GameTest
 		Assert.Equal(1, fs.GetInt("isAccCalibrated"));
 		Host.SetAxis("Vertical", 1);
 		Assert.True(Until(() => Drawn("SAVED"), 200));
+		Host.SetAxis("Vertical", 0);
+		p.rigidbody.velocity = Vector3.zero; // stopped short of the level ball, which it would push into the water
 		Assert.True(Until(() => Drawn("If you fall off the table, you will be respawned here"), 200));
 		Assert.True(Drawn("01 : 2"));
 		Assert.Empty(Host.errors);

@@ -130,15 +130,13 @@ public class LevelTests : GameTest
 		Host.Frames(60);
 		Host.SetAxis("Vertical", 0);
 		Assert.True(Until(() => Drawn("SAVED"), 60));
-		p.rigidbody.velocity = new Vector3(0, -8, 0);
-		Assert.True(Until(() => p.transform.position.y < -4, 60));
+		p.rigidbody.velocity = new Vector3(8, 0, 0);
+		Assert.True(Until(() => p.transform.position.x > 4, 60));
 		Assert.True(Until(() => p.transform.position == check, 90));
 		Host.Frame();
 		Assert.Equal(495, inventory.CatXP());
 		Assert.True(Until(() => fs.GetInt("zcorJucatorAparent") == 495, 300));
-		Host.SetAxis("Vertical", 1);
-		Host.Frames(60);
-		Host.SetAxis("Vertical", 0);
+		p.rigidbody.velocity = new Vector3(1.2f, 0, 6); // past the level ball, into the water
 		Assert.True(Until(() => p.transform.position.z > 14, 120));
 		Assert.True(Until(() => p.transform.position == check, 120));
 		Assert.Equal(495, inventory.CatXP());
@@ -150,11 +148,13 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void LevelBallReachingTheWaterWinsGivesItsXPAndUnlocksTheNextLevel()
+	public void BallPushesTheLevelBallIntoTheWaterWhichWinsGivesItsXPAndUnlocksTheNextLevel()
 	{
-		Play(3);
-		GameObject.Find("bilaNivel").rigidbody.velocity = new Vector3(0, 0, 4);
-		Assert.True(Until(() => Drawn("+30 XP"), 120));
+		Host.LoadLevel(3);
+		Host.Frames(10);
+		Assert.True(Program.Tap("Player"));
+		Program.Tilt(0, 0.3f);
+		Assert.True(Until(() => Drawn("+30 XP"), 300));
 		Assert.Equal(30, inventory.CatXP());
 		Assert.True(Until(() => Drawn("SUCCESS - BOMB DEFUSED!"), 120));
 		Assert.Equal(1, fs.GetInt("descuiat4"));

@@ -143,15 +143,17 @@ public class MoverTests : GameTest
 	[Fact]
 	public void LiftGoesAFloorUpOrDownWhenItsButtonIsPushedAndReleasesTheButton()
 	{
-		Play();
+		GameObject p = Play();
 		GameObject g = Obj("lift", new Vector3(-6, 0, 0), 2, typeof(AudioSource));
 		lift l = Scenes.Add<lift>(g);
 		l.deltaYEtaj = 2; l.maxEtaj = 2; l.sfxDestination = new AudioClip { name = "ding" };
 		butonCuRevenire up = Button("butUp", new Vector3(-4, 0, 0), g, "LevelUp"), down = Button("butDown", new Vector3(-4, 0, 3), g, "LevelDown");
 		l.butUp = up.gameObject; l.butDown = down.gameObject;
 		Host.Frame();
-		up.rigidbody.velocity = new Vector3(0, 0, 1);
-		Assert.True(Until(() => up.isPressed, 10));
+		p.transform.position = new Vector3(-4, 0, -1);
+		p.rigidbody.velocity = new Vector3(0, 0, 1); // the ball rolls into the button and pushes it in
+		Assert.True(Until(() => up.isPressed, 40));
+		Assert.Equal(Vector3.zero, p.rigidbody.velocity);
 		Assert.Equal(Vector3.zero, up.rigidbody.velocity);
 		Vector3 pressed = up.transform.position;
 		Host.Frames(10);
