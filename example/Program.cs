@@ -8,10 +8,11 @@ using UnityEngine;
 
 public static class Program
 {
-	const string help = "commands: frames N | tap NAME | click TEXT | tilt X Y | key escape | confirm | quit";
+	const string help = "commands: frames N | tap NAME | drag DX DY | click TEXT [N] | tilt X Y | key escape | confirm | quit";
 
 	public static void Main()
 	{
+		Host.Reset();
 		Scenes.Register();
 		Host.LoadLevel(0);
 		Console.WriteLine(help);
@@ -25,7 +26,13 @@ public static class Program
 			if (w[0] == "quit") break;
 			else if (w[0] == "frames" && int.TryParse(arg, out int n)) Host.Frames(n);
 			else if (w[0] == "tap") { if (!Tap(arg)) Console.WriteLine("nothing named " + arg); }
-			else if (w[0] == "click") { if (!Click(arg)) Console.WriteLine("no button " + arg); }
+			else if (w[0] == "drag" && arg.Split(' ').Length == 2) Drag(Num(arg.Split(' ')[0]), Num(arg.Split(' ')[1]));
+			else if (w[0] == "click")
+			{
+				int sp = arg.LastIndexOf(' '), nth = 1;
+				if (sp > 0 && int.TryParse(arg.Substring(sp + 1), out int k)) { nth = k; arg = arg.Substring(0, sp); }
+				if (!Click(arg, nth)) Console.WriteLine("no button " + arg);
+			}
 			else if (w[0] == "tilt" && arg.Split(' ').Length == 2) Tilt(Num(arg.Split(' ')[0]), Num(arg.Split(' ')[1]));
 			else if (w[0] == "key" && arg == "escape") { Host.PressKey(KeyCode.Escape); Host.Frame(); }
 			else if (w[0] == "confirm") { if (!Confirm()) Console.WriteLine("no dialog to confirm"); }
@@ -42,20 +49,34 @@ public static class Program
 		GameObject g = GameObject.Find(name);
 		if (!g || !Camera.main) return false;
 		Vector3 p = Camera.main.WorldToScreenPoint(g.transform.position);
-		Touch t = new Touch { position = new Vector2(p.x, p.y), phase = TouchPhase.Began };
-		Host.SetTouches(t);
-		Host.Frame();
-		t.phase = TouchPhase.Ended;
-		Host.SetTouches(t);
-		Host.Frame();
+		Finger(TouchPhase.Began, new Vector2(p.x, p.y), Vector2.zero);
+		Finger(TouchPhase.Ended, new Vector2(p.x, p.y), Vector2.zero);
 		Host.SetTouches();
 		return true;
 	}
 
-	// Presses the on-screen button that shows this text (or texture) and runs the frame that reads it.
-	public static bool Click(string text)
+	// A finger drawn across the screen: it touches the centre, moves by dx, dy pixels over half a second and lifts.
+	public static void Drag(float dx, float dy)
 	{
-		if (!Host.Click(text)) return false;
+		Vector2 at = new Vector2(Screen.width / 2f, Screen.height / 2f), step = new Vector2(dx / 30, dy / 30);
+		Finger(TouchPhase.Began, at, Vector2.zero);
+		for (int i = 0; i < 30; i++) Finger(TouchPhase.Moved, at += step, step);
+		Finger(TouchPhase.Ended, at, Vector2.zero);
+		Host.SetTouches();
+	}
+
+	// One frame with one finger on the screen.
+	static void Finger(TouchPhase phase, Vector2 at, Vector2 moved)
+	{
+		Host.SetTouches(new Touch { phase = phase, position = at, deltaPosition = moved });
+		Host.Frame();
+	}
+
+	// Presses the on-screen button that shows this text (or texture, or style), the nth of several
+	// (from 1), and runs the frame that reads it.
+	public static bool Click(string text, int nth = 1)
+	{
+		if (!Host.Click(text, nth)) return false;
 		Host.Frame();
 		return true;
 	}
@@ -91,7 +112,7 @@ public static class Program
 		List<string> seen = new List<string>();
 		foreach (GUIDrawn d in Host.Drawn)
 		{
-			string what = d.text != "" ? d.text : d.image;
+			string what = d.name;
 			if (what == "" || (d.kind != "button" && d.kind != "label" && d.kind != "box" && d.kind != "window")) continue;
 			string s = d.kind + " \"" + what.Replace("\n", " ") + "\"";
 			if (!seen.Contains(s)) seen.Add(s);

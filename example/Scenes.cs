@@ -1,5 +1,5 @@
 // The scenes of the game, built in code as the scene files would hold them (engine scenes are not
-// written; art, sounds and fonts are blank placeholders named after what they stand for).
+// written; art, sounds, fonts and GUI styles are blank placeholders named after what they stand for).
 using System;
 using UnityEngine;
 
@@ -110,8 +110,9 @@ public static class Scenes
 		GameObject player = Obj("Player", null, new Vector3(0, 0, 50));
 		player.tag = "Player";
 		Add<AudioSource>(player);
+		Add<Renderer>(player);
 		ShopOn(player);
-		about ab = Add<about>(player);
+		about ab = Art(Add<about>(player));
 		ab.sfxTap = Clip("tap");
 		ab.textHeaders = new[] { "CREDITS", "THANKS" };
 		ab.pos_textHeaders = Rects(2, 10, 0, 0, 34, 400, 30);
@@ -325,8 +326,8 @@ public static class Scenes
 		Add<AudioSource>(water);
 		Add<ParticleSystem>(Obj("particles", water.transform, Vector3.zero));
 		Art(Add<splash_apa>(water));
-		GameObject fall = Obj("restart", null, new Vector3(7, 0.5f, 8));
-		fall.transform.localScale = new Vector3(6, 6, 6);
+		GameObject fall = Obj("restart", null, new Vector3(24.5f, 0.5f, 6));
+		fall.transform.localScale = new Vector3(40, 40, 40); // its edge runs along the table's right side, x 4 to 5
 		Add<Collider>(fall).isTrigger = true;
 		Add<restart>(fall).delay = 0.5f;
 
@@ -354,13 +355,14 @@ public static class Scenes
 		}
 	}
 
-	// Fills the unset art, sound and font fields of c with placeholders named after the fields.
+	// Fills the unset art, sound, font and GUI style fields of c with placeholders named after the fields.
 	static T Art<T>(T c) where T : Component
 	{
 		foreach (System.Reflection.FieldInfo fi in typeof(T).GetFields())
 			if (fi.GetValue(c) == null && fi.FieldType == typeof(Texture)) fi.SetValue(c, Tex(fi.Name));
 			else if (fi.GetValue(c) == null && fi.FieldType == typeof(AudioClip)) fi.SetValue(c, Clip(fi.Name));
 			else if (fi.GetValue(c) == null && fi.FieldType == typeof(Font)) fi.SetValue(c, Fnt(fi.Name));
+			else if (fi.GetValue(c) is GUIStyle style && style.name == "") style.name = fi.Name;
 		return c;
 	}
 

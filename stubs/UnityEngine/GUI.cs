@@ -1,6 +1,6 @@
 // Plain stand-in for Unity's immediate-mode GUI: each OnGUI pass records what it draws (kind, text,
-// texture and screen rect after GUI.matrix and groups); a button returns true in the one pass after
-// the host clicks it. Unity does not exist on this machine.
+// texture, a button's style name, and screen rect after GUI.matrix and groups); a button returns
+// true in the one pass after the host clicks it. Unity does not exist on this machine.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -16,6 +16,7 @@ namespace UnityEngine
 
 	public class GUIStyle
 	{
+		public string name = "";
 		// Plain metrics: 10 pixels a character, one line 20 pixels high.
 		public Vector2 CalcSize(GUIContent c) { return new Vector2(10 * (c.text ?? "").Length, 20); }
 	}
@@ -25,10 +26,13 @@ namespace UnityEngine
 	// One thing an OnGUI pass drew (host side).
 	public class GUIDrawn
 	{
-		public string kind, text, image;
+		public string kind, text, image, style;
 		public Rect rect;
 		public bool enabled;
-		public override string ToString() { return kind + " \"" + (text != "" ? text : image) + "\""; }
+		// What names it: its text, else its picture, else (a button) its style.
+		public string name { get { return text != "" ? text : image != "" ? image : style; } }
+		public bool Is(string t) { return text == t || image == t || name == t; }
+		public override string ToString() { return kind + " \"" + name + "\""; }
 	}
 
 	public static class GUI
@@ -64,9 +68,9 @@ namespace UnityEngine
 			return new Rect(a.x, a.y, b.x - a.x, b.y - a.y);
 		}
 
-		static GUIDrawn Record(string kind, Rect r, string text, Texture image)
+		static GUIDrawn Record(string kind, Rect r, string text, Texture image, GUIStyle s = null)
 		{
-			GUIDrawn d = new GUIDrawn { kind = kind, rect = ToScreen(r), text = text ?? "", image = image ? image.name : "", enabled = enabled };
+			GUIDrawn d = new GUIDrawn { kind = kind, rect = ToScreen(r), text = text ?? "", image = image ? image.name : "", style = s != null ? s.name : "", enabled = enabled };
 			drawn.Add(d);
 			return d;
 		}
@@ -79,15 +83,15 @@ namespace UnityEngine
 		public static void DrawTexture(Rect r, Texture t) { Record("texture", r, null, t); }
 		public static void DrawTextureWithTexCoords(Rect r, Texture t, Rect uv) { Record("texture", r, null, t); }
 
-		public static bool Button(Rect r, string text, GUIStyle s) { return Pressed(Record("button", r, text, null)); }
-		public static bool Button(Rect r, Texture t, GUIStyle s) { return Pressed(Record("button", r, null, t)); }
-		public static bool Button(Rect r, GUIContent c, GUIStyle s) { return Pressed(Record("button", r, c.text, c.image)); }
+		public static bool Button(Rect r, string text, GUIStyle s) { return Pressed(Record("button", r, text, null, s)); }
+		public static bool Button(Rect r, Texture t, GUIStyle s) { return Pressed(Record("button", r, null, t, s)); }
+		public static bool Button(Rect r, GUIContent c, GUIStyle s) { return Pressed(Record("button", r, c.text, c.image, s)); }
 
-		// The first enabled button under the click point (and with the clicked text, if one was named) takes the click.
+		// The first enabled button under the click point (and with the clicked name, if one was named) takes the click.
 		static bool Pressed(GUIDrawn d)
 		{
 			if (clickUsed || click == null || !d.enabled || !d.rect.Contains(click.Value)) return false;
-			if (clickText != null && d.text != clickText && d.image != clickText) return false;
+			if (clickText != null && !d.Is(clickText)) return false;
 			clickUsed = true;
 			return true;
 		}

@@ -51,17 +51,30 @@ namespace UnityEngine
 		public static void SetAxis(string name, float v) { Input.axes[name] = v; }
 		public static void SetAcceleration(Vector3 a) { Input.accel = a; }
 		public static void PressKey(KeyCode k) { Input.keysDown.Add(k); }
-		// Presses the GUI button that holds this text (or texture name) in the next OnGUI pass; else
-		// clicks the middle of what was drawn with it (a picture over a button).
-		public static bool Click(string text)
+		// Presses, in the next OnGUI pass, the nth (from 1) GUI button named so (text, texture or style);
+		// without one, a label's or picture's name presses the button under it.
+		public static bool Click(string text, int n = 1)
 		{
-			foreach (GUIDrawn d in GUI.drawn)
-				if (d.kind == "button" && (d.text == text || d.image == text)) { GUI.click = d.rect.center; GUI.clickText = text; return true; }
-			foreach (GUIDrawn d in GUI.drawn)
-				if (d.text == text || d.image == text) { ClickAt(d.rect.center); return true; }
-			return false;
+			List<GUIDrawn> found = GUI.drawn.FindAll(d => d.kind == "button" && d.Is(text));
+			if (found.Count == 0) found = GUI.drawn.FindAll(d => d.Is(text)).ConvertAll(Under).FindAll(b => b != null);
+			if (n < 1 || n > found.Count) return false;
+			GUI.click = found[n - 1].rect.center;
+			GUI.clickText = found[n - 1].name;
+			return true;
 		}
-		public static void ClickAt(Vector2 guiPoint) { GUI.click = guiPoint; GUI.clickText = null; }
+		// The button that covers most of what d was drawn over.
+		static GUIDrawn Under(GUIDrawn d)
+		{
+			GUIDrawn best = null;
+			float most = 0;
+			foreach (GUIDrawn b in GUI.drawn)
+			{
+				float w = Mathf.Min(b.rect.x + b.rect.width, d.rect.x + d.rect.width) - Mathf.Max(b.rect.x, d.rect.x);
+				float h = Mathf.Min(b.rect.y + b.rect.height, d.rect.y + d.rect.height) - Mathf.Max(b.rect.y, d.rect.y);
+				if (b.kind == "button" && w > 0 && h > 0 && w * h > most) { most = w * h; best = b; }
+			}
+			return best;
+		}
 		// What the last OnGUI pass drew.
 		public static List<GUIDrawn> Drawn { get { return GUI.drawn; } }
 

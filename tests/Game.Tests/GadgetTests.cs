@@ -188,7 +188,12 @@ public class GadgetTests : GameTest
 		Host.Frame();
 		Assert.True(Drawn("Stealth"));
 		Click("iconButClose");
-		p.GetComponent<textDialog>().showDialog("Timed", 111, 1, false);
+		textDialog text = p.GetComponent<textDialog>();
+		text.showDialog("Closable", -2, -1, false);
+		Host.Frames(30);
+		Click("butClose");
+		Assert.True(Until(() => !text.isVisibleNow(), 600)); // it slides out slowly
+		text.showDialog("Timed", 111, 1, false);
 		Assert.True(Until(() => p.GetComponent<shop>().isOpen(), 120));
 		Host.Frame();
 		Assert.True(Drawn("Force Field"));

@@ -65,8 +65,8 @@ public abstract class GameTest : IDisposable
 		return b;
 	}
 
-	// Presses the on-screen button with this text (or picture) as a player does.
-	protected static void Click(string text) { Assert.True(Program.Click(text), text); }
+	// Presses the on-screen button with this text (or picture, or style), the nth of several, as a player does.
+	protected static void Click(string text, int nth = 1) { Assert.True(Program.Click(text, nth), text); }
 
 	// Runs frames until cond holds (at most max), true if it did.
 	protected static bool Until(Func<bool> cond, int max)

@@ -1,15 +1,17 @@
 // Playing a level (jobs 18-27): each level scene built by the example, started as a player does, driven
 // with touches, tilt, axes, GUI clicks and native dialog answers.
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class LevelTests : GameTest
 {
-	// One frame with one finger on the screen (a vertical drag of dy pixels when Moved).
-	static void Touch(TouchPhase phase, float dy = 0)
+	// One frame with one finger on the screen.
+	static void Touch(TouchPhase phase)
 	{
-		Host.SetTouches(new Touch { phase = phase, position = new Vector2(400, 240), deltaPosition = new Vector2(0, dy) });
+		Host.SetTouches(new Touch { phase = phase, position = new Vector2(400, 240) });
 		Host.Frame();
 	}
 
@@ -33,6 +35,19 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
+	public void TheStartHoldsThePhoneFlatSoTheFirstLevelCalibratesLevel()
+	{
+		Host.SetAcceleration(Vector3.zero); // whatever the engine read before the program started
+		TextWriter output = Console.Out;
+		Console.SetIn(new StringReader("frames 200\ntap butPlay\nframes 200\nquit\n"));
+		Console.SetOut(TextWriter.Null);
+		try { Program.Main(); }
+		finally { Console.SetOut(output); }
+		Assert.Equal(2, Application.loadedLevel);
+		Assert.Equal(0, fs.GetFloat("calibAccfAlpha", -1));
+	}
+
+	[Fact]
 	public void CalibratedTiltAndTheAxesMoveTheBallAndATouchBrakes()
 	{
 		Host.SetAcceleration(new Vector3(0, 0, -1));
@@ -40,9 +55,7 @@ public class LevelTests : GameTest
 		Host.SetAcceleration(new Vector3(0.3f, 0, -1));
 		Host.Frames(30);
 		Assert.True(p.rigidbody.velocity.x > 0.5f);
-		GUIDrawn dial = Host.Drawn.First(d => d.kind == "button" && d.text == "" && d.image == "");
-		Host.ClickAt(dial.rect.center);
-		Host.Frame();
+		Click("butSkin"); // the calibration dial, a button drawn with only its style
 		Assert.Equal(1, fs.GetInt("isAccCalibrated"));
 		Assert.Equal(1f, fs.GetFloat("calibAccY", 0), 3);
 		Vector3 v = p.rigidbody.velocity;
@@ -75,8 +88,7 @@ public class LevelTests : GameTest
 		Assert.InRange(p.transform.position.z - cam.position.z, 3, 7);
 		Assert.True(Vector3.Dot(cam.forward, (p.transform.position - cam.position).normalized) > 0.999f);
 		float far = Vector3.Distance(cam.position, p.transform.position);
-		for (int i = 0; i < 4; i++) Touch(TouchPhase.Moved, -200);
-		Host.SetTouches();
+		Program.Drag(0, -300);
 		Host.Frames(30);
 		Assert.Equal(-2, follow.camOffset.z);
 		Assert.True(Vector3.Distance(cam.position, p.transform.position) < far - 1);
@@ -284,7 +296,8 @@ public class LevelTests : GameTest
 	[InlineData("REPLAY", 3)]
 	[InlineData("<< PREV", 2)]
 	[InlineData("NEXT >>", 4)]
-	public void LoseWindowReplaysGoesBackOrUnlocksTheNextLevel(string button, int scene)
+	[InlineData("butSkinShop", 3)]
+	public void LoseWindowReplaysGoesBackUnlocksTheNextLevelOrOpensTheLab(string button, int scene)
 	{
 		inventory.Venit(30);
 		Play(3);
@@ -300,6 +313,7 @@ public class LevelTests : GameTest
 		Host.Frames(60);
 		Assert.Equal(scene, Application.loadedLevel);
 		Assert.Equal(scene == 4 ? 0 : 30, inventory.CatiBani());
+		Assert.Equal(button == "butSkinShop", GameObject.FindWithTag("Player").GetComponent<shop>().isOpen());
 		Assert.Empty(Host.errors);
 	}
 

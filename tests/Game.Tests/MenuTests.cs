@@ -124,12 +124,7 @@ public class MenuTests : GameTest
 	public void LevelSelectPagesAndLoadsOrOffersToUnlock()
 	{
 		newLevelsScreen ls = Levels();
-		Vector3 p = Camera.main.WorldToScreenPoint(Pos("butLevel3"));
-		Host.SetTouches(new Touch { position = new Vector2(p.x, p.y), phase = TouchPhase.Began });
-		Host.Frame();
-		Host.SetTouches(new Touch { position = new Vector2(p.x - 100, p.y), phase = TouchPhase.Moved });
-		Host.Frame();
-		Host.SetTouches();
+		Program.Drag(-100, 0);
 		Host.Frames(60);
 		Assert.Equal(1, ls.curCarouselSlot);
 		Assert.True(At("butLevel6", -1.5f, 1.5f, 0));

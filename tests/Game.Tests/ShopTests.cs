@@ -5,20 +5,13 @@ using Xunit;
 
 public class ShopTests : GameTest
 {
-	// Presses the i-th button drawn with this text (several rows share one label).
-	internal static void ClickNth(string text, int i)
-	{
-		Host.ClickAt(Host.Drawn.Where(d => d.kind == "button" && d.text == text).ElementAt(i).rect.center);
-		Host.Frame();
-	}
-
 	[Theory]
-	[InlineData("iconOffensive", 0, "campForta", 50)]
-	[InlineData("iconOffensive", 1, "campElectro", 50)]
-	[InlineData("iconDeffensive", 0, "invizibilitate", 50)]
-	[InlineData("iconDeffensive", 1, "nivelScutBomba", 50)]
-	[InlineData("iconSpecials", 0, "controlaerian", 40)]
-	[InlineData("iconSpecials", 1, "incetinitor", 80)]
+	[InlineData("OFFENSIVE", 1, "campForta", 50)]
+	[InlineData("OFFENSIVE", 2, "campElectro", 50)]
+	[InlineData("DEFENSIVE", 1, "invizibilitate", 50)]
+	[InlineData("DEFENSIVE", 2, "nivelScutBomba", 50)]
+	[InlineData("SPECIALS", 1, "controlaerian", 40)]
+	[InlineData("SPECIALS", 2, "incetinitor", 80)]
 	public void UpgradeTabsBuyTheNextLevelWithGold(string tab, int row, string key, int price)
 	{
 		fs.SetInt(key, 1);
@@ -28,7 +21,7 @@ public class ShopTests : GameTest
 		Assert.True(p.GetComponent<shop>().isOpen());
 		Click(tab);
 		Assert.True(Drawn(" " + price));
-		ClickNth("UPGRADE", row);
+		Click("UPGRADE", row);
 		Assert.Equal(2, fs.GetInt(key));
 		Assert.Equal(100 - price, inventory.CatiBani());
 		Host.Frames(60);
@@ -59,20 +52,27 @@ public class ShopTests : GameTest
 		Assert.Empty(Host.errors);
 	}
 
-	[Fact]
-	public void TheMenuShopSellsAndClosesWithoutAHud()
+	// The main menu's shop as a player reaches it: level 3 unlocked, level 4's unlock (the price grows
+	// with the unlocks taken) confirmed short of gold.
+	static shop MenuShop(int unlocksTaken)
 	{
-		inventory.Venit(90);
 		fs.SetInt("descuiat3", 1);
-		fs.SetInt("deCateOriALuatUnlock", 3);
+		fs.SetInt("deCateOriALuatUnlock", unlocksTaken);
 		Menu();
-		shop s = GameObject.FindWithTag("Player").GetComponent<shop>();
 		Program.Tap("butPlay");
 		Host.Frames(200);
 		Program.Tap("butLevel4");
 		Host.Frames(60);
 		Assert.True(Program.Confirm());
 		Host.Frame();
+		return GameObject.FindWithTag("Player").GetComponent<shop>();
+	}
+
+	[Fact]
+	public void TheMenuShopSellsAndClosesWithoutAHud()
+	{
+		inventory.Venit(90);
+		shop s = MenuShop(3);
 		Assert.True(s.isOpen() && Drawn("You need 30 more GoldBalls!"));
 		Click("iconOffensive");
 		Click("UPGRADE");
@@ -80,7 +80,7 @@ public class ShopTests : GameTest
 		Assert.Equal(1, fs.GetInt("campForta"));
 		Assert.Equal(60, inventory.CatiBani());
 		Click("iconSpecials");
-		ClickNth("UPGRADE", 1);
+		Click("UPGRADE", 2);
 		Assert.Equal(1, fs.GetInt("incetinitor"));
 		Assert.Equal(0, inventory.CatiBani());
 		Click("iconOffensive");
@@ -97,15 +97,7 @@ public class ShopTests : GameTest
 	public void APaidPackChargesAPendingMenuUnlockOnceAndBuysTheChosenPaint()
 	{
 		inventory.Venit(50);
-		fs.SetInt("descuiat3", 1);
-		fs.SetInt("deCateOriALuatUnlock", 1);
-		Menu();
-		Program.Tap("butPlay");
-		Host.Frames(200);
-		Program.Tap("butLevel4");
-		Host.Frames(60);
-		Assert.True(Program.Confirm());
-		GameObject.FindWithTag("Player").GetComponent<shop>().ShpCumpara("com.adv.fbl.smallpackgb");
+		MenuShop(1).ShpCumpara("com.adv.fbl.smallpackgb");
 		Host.Frame();
 		Assert.Equal(4, Application.loadedLevel);
 		Assert.Equal(120, inventory.CatiBani());
@@ -155,12 +147,26 @@ public class ShopTests : GameTest
 	}
 
 	[Fact]
+	public void PaintBoughtInTheMenuShopPaintsTheBall()
+	{
+		inventory.Venit(10);
+		shop s = MenuShop(3);
+		Click("P A I N T!");
+		Click("BUY");
+		Host.Frame();
+		Click("APPLY");
+		Assert.Equal("vopsea0", s.renderer.material.mainTexture.name);
+		Assert.False(s.isOpen());
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
 	public void BlogButtonGivesItsGiftOnce()
 	{
 		Play(3);
 		Click("textButLab");
 		Click("iconGoldBalls");
-		for (int i = 0; i < 2; i++) ClickNth("+10", 1);
+		for (int i = 0; i < 2; i++) Click("+10", 2);
 		Assert.Equal(10, inventory.CatiBani());
 		Assert.Equal(2, myUtilMgr.lines.Count(l => l.Contains("[open] blog")));
 		Assert.Equal(1, myUtilMgr.lines.Count(l => l.Contains("You've received a gift of 10 GoldBalls!")));
