@@ -36,6 +36,16 @@ public abstract class GameTest : IDisposable
 		return GameObject.Find("MainMenuController").GetComponent<MainMenu>();
 	}
 
+	// The level select with level 3 unlocked, on the first page (levels 2-5).
+	protected static newLevelsScreen Levels()
+	{
+		fs.SetInt("descuiat3", 1);
+		Menu();
+		Assert.True(Program.Tap("butPlay"));
+		Host.Frames(200);
+		return GameObject.Find("levelsScreen").GetComponent<newLevelsScreen>();
+	}
+
 	// Loads level scene n and starts it as a player does: one touch once the camera has come in. The Player ball.
 	protected static GameObject Play(int n = 3)
 	{

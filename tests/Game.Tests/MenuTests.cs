@@ -111,15 +111,6 @@ public class MenuTests : GameTest
 		Assert.Empty(Host.errors);
 	}
 
-	// The level select with level 3 unlocked, on the first page (levels 2-5).
-	static newLevelsScreen Levels()
-	{
-		fs.SetInt("descuiat3", 1);
-		Menu();
-		Tap("butPlay", 200);
-		return Get<newLevelsScreen>("levelsScreen");
-	}
-
 	[Fact]
 	public void LevelSelectPagesAndLoadsOrOffersToUnlock()
 	{

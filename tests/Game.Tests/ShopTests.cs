@@ -56,11 +56,8 @@ public class ShopTests : GameTest
 	// with the unlocks taken) confirmed short of gold.
 	static shop MenuShop(int unlocksTaken)
 	{
-		fs.SetInt("descuiat3", 1);
 		fs.SetInt("deCateOriALuatUnlock", unlocksTaken);
-		Menu();
-		Program.Tap("butPlay");
-		Host.Frames(200);
+		Levels();
 		Program.Tap("butLevel4");
 		Host.Frames(60);
 		Assert.True(Program.Confirm());
