@@ -261,7 +261,10 @@ public class about: MonoBehaviour
 			guiCol.a = pAlpha;
 			GUI.color = guiCol;
 			if(GUI.Button(pos, new GUIContent(textLinks[i],linkBtnTexture),textStyleLink)) 
+			{
 				audioS.PlayOneShot(sfxTap);
+				Application.OpenURL(urlLinks[i]);
+			}
 		} // for
 		
 		

@@ -16,6 +16,7 @@ namespace UnityEngine
 		static List<Coroutine> coroutines = new List<Coroutine>();
 		internal static int frame;
 		public static bool quit;
+		public static readonly List<string> urls = new List<string>(); // what Application.OpenURL opened
 		public static readonly Dictionary<int, Action> scenes = new Dictionary<int, Action>();
 
 		// Forgets every object and all engine state (a fresh start of the program).
@@ -24,7 +25,7 @@ namespace UnityEngine
 			foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
 			ClearScene();
 			frame = 0; Time.time = 0; Time.realtimeSinceStartup = 0;
-			quit = false; Application.levelToLoad = null;
+			quit = false; Application.levelToLoad = null; urls.Clear();
 			Input.touches.Clear(); Input.axes.Clear(); Input.keysDown.Clear(); Input.accel = new Vector3(0, 0, -1); // lying flat
 			GUI.drawn = new List<GUIDrawn>(); GUI.click = null; AudioListener.volume = 1;
 			Random.InitState(1);

@@ -51,6 +51,8 @@ namespace UnityEngine
 		internal static int? levelToLoad;
 		public static void LoadLevel(int i) { levelToLoad = i; }
 		public static void Quit() { Host.quit = true; }
+		// The phone's browser opens url: the host keeps it and prints it.
+		public static void OpenURL(string url) { Host.urls.Add(url); Console.WriteLine("[open] " + url); }
 	}
 
 	public static class Debug

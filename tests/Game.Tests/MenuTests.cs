@@ -166,9 +166,16 @@ public class MenuTests : GameTest
 	{
 		fs.SetString("srvAboutTextLabel0", "Thanks from the server");
 		fs.SetFloat("srvAboutPosTextLabelY0", 140);
+		fs.SetString("srvAboutTextLink0", "Our blog");
+		fs.SetString("srvAboutTextLinkURL0", "http://blog.example/");
+		fs.SetFloat("srvAboutPosTextLinkY0", 170);
+		fs.SetFloat("srvAboutPosTextLinkW0", 200);
+		fs.SetFloat("srvAboutPosTextLinkH0", 30);
 		Menu();
 		Tap("butAbout", 90);
 		Assert.True(Drawn("CREDITS") && Drawn("Thanks from the server") && Drawn("BACK"));
+		Click("Our blog");
+		Assert.Equal(new[] { "http://blog.example/" }, Host.urls);
 		float y = Host.Drawn.First(d => d.text == "CREDITS").rect.y;
 		Host.Frames(30);
 		Assert.True(Host.Drawn.First(d => d.text == "CREDITS").rect.y < y);
