@@ -109,12 +109,13 @@ public class mainScreen : ScreenController
         isVisible=false;						isReady=false;
         rotInProgress = true;
         // Both panel flags are cleared here and both pistons are retracted before the wheels turn.
-        // The next ShowMe therefore starts with share and options closed.
+        // The next ShowMe therefore starts with share and options closed. A piston still moving
+        // ignores Hide, so it is asked again until it takes it.
         bIsShareVisible = false;
         bIsOptionsVisible = false;
         
-        pistonOptions.Hide();
-        pistonShare.Hide();
+        while (!pistonOptions.Hide()) yield return null;
+        while (!pistonShare.Hide()) yield return null;
         yield return new WaitForSeconds(0.3f);
         StartCoroutine(mmTableWheel.RotateEx(new Vector3(0,-45,0), 3.0f));
         StartCoroutine(mmMotorWheel.RotateEx(new Vector3(0,-90,0), 1));
@@ -175,8 +176,9 @@ public class mainScreen : ScreenController
         if (show)						audioS.PlayOneShot(sfxShare, 1.0f);
         rotInProgress = true;
         
-        if (bIsShareVisible)			pistonShare.Show();
-        else							pistonShare.Hide();
+        // A piston still moving ignores the request, so it is asked again until it takes it.
+        if (bIsShareVisible)			while (!pistonShare.Show()) yield return null;
+        else							while (!pistonShare.Hide()) yield return null;
         
         // Short lock of rotDuration/4 = 0.375 s for a piston move.
         yield return new WaitForSeconds(rotDuration/4);
@@ -226,8 +228,8 @@ public class mainScreen : ScreenController
         if (show)						audioS.PlayOneShot(sfxShare, 1.0f);
         rotInProgress = true;
         
-        if (bIsOptionsVisible)			pistonOptions.Show();
-        else							pistonOptions.Hide();
+        if (bIsOptionsVisible)			while (!pistonOptions.Show()) yield return null;
+        else							while (!pistonOptions.Hide()) yield return null;
         
         yield return new WaitForSeconds(rotDuration/4);
         rotInProgress = false;

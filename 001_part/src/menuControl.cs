@@ -36,14 +36,16 @@ public class menuControl : MonoBehaviour {
  
  
 	/// <summary>
-	/// Ignored while another move is running, so a hide cannot cut a show short.
+	/// Ignored while another move is running, so a hide cannot cut a show short; returns false so
+	/// the caller knows the request was ignored.
 	/// </summary>
-	public virtual void Hide () {
+	public virtual bool Hide () {
 		if (actiune != -1) 
-			return;
+			return false;
 		actiune = 2;
 		if (!isPlaying)
 			isPlaying = true;
+		return true;
 	}
 
  

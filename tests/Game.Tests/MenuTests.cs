@@ -79,6 +79,9 @@ public class MenuTests : GameTest
 	{
 		fs.SetInt("SL_alertNumber", 3);
 		Menu();
+		Tap("butShare", 34);
+		Tap("butShare", 120); // while the panel is still sliding out: it goes back in once out
+		Assert.True(At("pistonShare", 15.5f, 0, 0));
 		Tap("butShare");
 		Tap("butOptions");
 		string[] expect = { "butFB", "Share on FaceBook and get 20 Gold Balls?", "butTW", "Spread the word on Twitter and get 10 Gold Balls?",
@@ -172,12 +175,14 @@ public class MenuTests : GameTest
 		fs.SetFloat("srvAboutPosTextLinkW0", 200);
 		fs.SetFloat("srvAboutPosTextLinkH0", 30);
 		Menu();
-		Tap("butAbout", 90);
+		Tap("butShare", 34);
+		Tap("butAbout", 90); // the main screen closes while the share panel still slides out
 		Assert.True(Drawn("CREDITS") && Drawn("Thanks from the server") && Drawn("BACK"));
 		Click("Our blog");
 		Assert.Equal(new[] { "http://blog.example/" }, Host.urls);
 		float y = Host.Drawn.First(d => d.text == "CREDITS").rect.y;
 		Host.Frames(30);
+		Assert.True(At("pistonShare", 15.5f, 0, 0));
 		Assert.True(Host.Drawn.First(d => d.text == "CREDITS").rect.y < y);
 		Assert.True(Program.Click("BACK"));
 		Host.Frames(120);
