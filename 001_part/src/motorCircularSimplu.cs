@@ -17,10 +17,9 @@ public class motorCircularSimplu : MonoBehaviour
 	public float accelerate = 150;
 	private float targetSpeed;
 	/// <summary>
-	/// Kept as an int, so each step's change is truncated; a small deltaTime times accelerate below
-	/// 1 leaves the speed unchanged.
+	/// Eases towards targetSpeed each frame and stops on it, however small or uneven the step.
 	/// </summary>
-	private int theSpeed;
+	private float theSpeed;
 	private AudioSource audios;
 	private bool bStarted =false;
 	
@@ -113,10 +112,10 @@ public class motorCircularSimplu : MonoBehaviour
 	  // Slows down twice as fast as it speeds up, e.g. at accelerate 150 that is 300 against 150
 	  // degrees per second.
 	  if(theSpeed > targetSpeed+0.01f)
-		{ theSpeed = (int) (theSpeed - 2*Time.deltaTime*accelerate);
+		{ theSpeed = Mathf.Max(theSpeed - 2*Time.deltaTime*accelerate, targetSpeed);
 		}else
 	  if(theSpeed < targetSpeed-0.01f)
-		{ theSpeed = (int) (theSpeed + Time.deltaTime*accelerate);
+		{ theSpeed = Mathf.Min(theSpeed + Time.deltaTime*accelerate, targetSpeed);
 		}
 		
 		  

@@ -27,7 +27,7 @@ public class motorPendular : MonoBehaviour
 	public float curAngle;
 	private Vector3 AxaInitiala;
 	private float targetSpeed;
-	private int theSpeed;
+	private float theSpeed;
 	private AudioSource audios;
 	private bool bStarted =false;
 	
@@ -115,10 +115,10 @@ public class motorPendular : MonoBehaviour
 	  if(!bStarted) return;
 	  
 	  if(theSpeed > targetSpeed+0.01f)
-		{ theSpeed = (int) (theSpeed - 2*Time.deltaTime*accelerate);
+		{ theSpeed = Mathf.Max(theSpeed - 2*Time.deltaTime*accelerate, targetSpeed);
 		}else
 	  if(theSpeed < targetSpeed-0.01f)
-		{ theSpeed = (int) (theSpeed + Time.deltaTime*accelerate);
+		{ theSpeed = Mathf.Min(theSpeed + Time.deltaTime*accelerate, targetSpeed);
 		}
 		
 		  

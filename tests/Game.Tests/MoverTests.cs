@@ -72,7 +72,9 @@ public class MoverTests : GameTest
 		m.Viteza = 90;
 		GameObject p = Obj("pendul", new Vector3(-5, 0, 4), 1, typeof(AudioSource));
 		motorPendular pd = Scenes.Add<motorPendular>(p);
-		pd.Viteza = 90; pd.maxAngle = 30; pd.AxaCalculUnghi = Vector3.up;
+		pd.Viteza = 90; pd.maxAngle = 30; pd.AxaCalculUnghi = Vector3.up; pd.accelerate = 30; // half a degree a second more each frame
+		motorCircularSimplu slow = Scenes.Add<motorCircularSimplu>(Obj("roataLenta", new Vector3(-5, 0, 12), 1, typeof(AudioSource)));
+		slow.Viteza = 90; slow.accelerate = 30;
 		GameObject l = Obj("plutitor", new Vector3(-5, 0, 8), 1, typeof(Rigidbody));
 		l.rigidbody.angularVelocity = new Vector3(2, 3, 1);
 		lockRot lr = Scenes.Add<lockRot>(l);
@@ -93,6 +95,7 @@ public class MoverTests : GameTest
 		Assert.Equal(90, Turned(g.transform, 60), 1);
 		Vector3 e = l.transform.eulerAngles;
 		Assert.True(Mathf.Abs(Angle(e.x)) < 0.01f && Mathf.Abs(Angle(e.z)) < 0.01f && e.y > 10, e.ToString());
+		Assert.Equal(90, Turned(slow.transform, 60), 1);
 		Assert.Empty(Host.errors);
 	}
 
