@@ -41,9 +41,9 @@ public class motorCircular : MonoBehaviour
 	       deltaAngularVelocity.y > 0.001f ||
 	       deltaAngularVelocity.z > 0.001f)
 	          {
-	             // Grows by half each physics step while any axis lags, e.g. 100, 150, 225, so a
-	             // blocked motor pushes ever harder.
-	             ultimaForta *= 1.5f;
+	             // Grows by half each physics step while any axis lags, e.g. 100, 150, 225, up to ten
+	             // times Forta, so a blocked motor pushes harder while its torque stays finite.
+	             ultimaForta = Mathf.Min(ultimaForta * 1.5f, Forta * 10);
 	          }	
 	     	else
 	     		ultimaForta = Forta;

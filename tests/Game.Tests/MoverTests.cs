@@ -107,7 +107,9 @@ public class MoverTests : GameTest
 		motorCircular dr = Scenes.Add<motorCircular>(Obj("tamburDrept", new Vector3(-7, 0, 0), 1, typeof(Rigidbody)));
 		usaTambur u = Scenes.Add<usaTambur>(Obj("usaTambur", new Vector3(-6, 0, 0), 1));
 		u.tamburStang = st; u.tamburDrept = dr;
-		st.rigidbody.mass = dr.rigidbody.mass = 20;
+		motorCircular held = Scenes.Add<motorCircular>(Obj("tamburBlocat", new Vector3(-9, 0, 0), 1, typeof(Rigidbody)));
+		held.rigidbody.isKinematic = true; // blocked until the end
+		st.rigidbody.mass = dr.rigidbody.mass = held.rigidbody.mass = 20;
 		robotPunteH r = Scenes.Add<robotPunteH>(Obj("robot", new Vector3(-6, 0, 6), 1));
 		r.roataStanga = Obj("roataStanga", new Vector3(-6.5f, 0, 6), 0.5f, typeof(Rigidbody)).rigidbody;
 		r.roataDreapta = Obj("roataDreapta", new Vector3(-5.5f, 0, 6), 0.5f, typeof(Rigidbody)).rigidbody;
@@ -127,6 +129,9 @@ public class MoverTests : GameTest
 		Assert.True(w > 1 && r.roataDreapta.angularVelocity.y == w, w.ToString());
 		Host.Frames(60 * 5);
 		Assert.True(r.roataStanga.angularVelocity.y < w - 0.5f);
+		held.rigidbody.isKinematic = false;
+		Host.Frames(120);
+		Assert.Equal(1, held.rigidbody.angularVelocity.y, 1);
 		Assert.Empty(Host.errors);
 	}
 
