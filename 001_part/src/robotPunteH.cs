@@ -54,9 +54,9 @@ public class robotPunteH : MonoBehaviour
 		float facingError = 0;	
 		Vector3 angleError = new Vector3();
 		Vector3 velocity = transform.position - lastPos;
-		// Squared one-frame displacement times deltaTime, compared directly with desiredSpeed. For
-		// example, 0.1 units moved at deltaTime 0.02 gives 0.01 * 0.02 = 0.0002.
-		float vel = (velocity.sqrMagnitude * Time.deltaTime);
+		// One-frame displacement over deltaTime, the speed in units per second compared with
+		// desiredSpeed. For example, 0.002 units moved at deltaTime 0.02 gives 0.1.
+		float vel = (velocity.magnitude / Time.deltaTime);
 
 		// Normalized only after vel is taken from the raw length. Zero displacement stays a zero
 		// vector.

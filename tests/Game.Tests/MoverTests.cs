@@ -113,6 +113,9 @@ public class MoverTests : GameTest
 		robotPunteH r = Scenes.Add<robotPunteH>(Obj("robot", new Vector3(-6, 0, 6), 1));
 		r.roataStanga = Obj("roataStanga", new Vector3(-6.5f, 0, 6), 0.5f, typeof(Rigidbody)).rigidbody;
 		r.roataDreapta = Obj("roataDreapta", new Vector3(-5.5f, 0, 6), 0.5f, typeof(Rigidbody)).rigidbody;
+		robotPunteH r2 = Scenes.Add<robotPunteH>(Obj("robotMergand", new Vector3(-9, 0, 6), 1)); // one already going at its speed
+		r2.roataStanga = Obj("roataStanga2", new Vector3(-9.5f, 0, 6), 0.5f, typeof(Rigidbody)).rigidbody;
+		r2.roataDreapta = Obj("roataDreapta2", new Vector3(-8.5f, 0, 6), 0.5f, typeof(Rigidbody)).rigidbody;
 		Host.Frames(120);
 		Assert.Equal(0.5f, st.rigidbody.angularVelocity.y, 1);
 		Assert.Equal(-0.5f, dr.rigidbody.angularVelocity.y, 1);
@@ -124,9 +127,10 @@ public class MoverTests : GameTest
 		Assert.Equal(-0.5f, st.rigidbody.angularVelocity.y, 1);
 		Assert.Equal(0.5f, dr.rigidbody.angularVelocity.y, 1);
 		Assert.Equal(Vector3.zero, r.roataStanga.angularVelocity);
-		Host.Frames(60 * 7);
+		for (int i = 0; i < 60 * 7; i++) { r2.transform.position += Vector3.forward * 0.1f / 60; Host.Frame(); }
 		float w = r.roataStanga.angularVelocity.y;
 		Assert.True(w > 1 && r.roataDreapta.angularVelocity.y == w, w.ToString());
+		Assert.InRange(r2.roataStanga.angularVelocity.y, -0.05f, 0.05f);
 		Host.Frames(60 * 5);
 		Assert.True(r.roataStanga.angularVelocity.y < w - 0.5f);
 		held.rigidbody.isKinematic = false;
