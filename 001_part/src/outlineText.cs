@@ -76,6 +76,8 @@ public class outlineText : MonoBehaviour {
 	virtual public void  SetPos(Vector2 newpos) 
 	{
 		pos = newpos;
+		rect.x = pos.x;
+		rect.y = pos.y;
 	} // SetPos
  
 	// Hide

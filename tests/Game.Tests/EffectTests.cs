@@ -70,9 +70,11 @@ public class EffectTests : GameTest
 		t.Hide();
 		Host.Frame();
 		Assert.False(Drawn("SCOR"));
+		t.SetPos(new Vector2(300, 60));
 		t.Text("SCOR 13");
 		Host.Frame();
 		Assert.True(Drawn("SCOR 13"));
+		Assert.Contains(Host.Drawn, x => x.image == "iconScor" && x.rect.x == 300 && x.rect.y == 60);
 		Assert.Empty(Host.errors);
 	}
 
