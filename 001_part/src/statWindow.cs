@@ -340,7 +340,7 @@ public class statWindow : MonoBehaviour
             maxTimer -= Time.deltaTime * speedTimer;
 
         if (curHintCursorPos < hintLength)
-            curHintCursorPos += Time.deltaTime * hintSpeed;
+            curHintCursorPos = Mathf.Min(curHintCursorPos + Time.deltaTime * hintSpeed, hintLength);
         else
             curHintCursorPos = hintLength;
 
