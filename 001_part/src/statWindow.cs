@@ -348,7 +348,7 @@ public class statWindow : MonoBehaviour
         // finishes once; a zero target skips this and leaves curBonus at 0.
         if (curBonus < maxBonus)
         {
-            curBonus += Time.deltaTime * speedBonus;
+            curBonus = Mathf.Min(curBonus + Time.deltaTime * speedBonus, maxBonus);
 
             // Same 30/60/80 percent thresholds as ShowStats, so the animated stars end at the
             // saved count.
