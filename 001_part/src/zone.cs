@@ -6,10 +6,10 @@ public class zone : MonoBehaviour {
 	public bool applyOnSelf = false;
 	
 	public void Start () {
-		// In children mode the zone's own collider stays active, so entering it can reveal the
-		// children.
+		// The zone's own collider stays active in both modes, so entering it can reveal the
+		// children, or in self mode its own renderer.
 		if (applyOnSelf)
-			gameObject.SetActive(false);
+			renderer.enabled = false;
 		else
         {
 			// loop through all children
@@ -23,7 +23,7 @@ public class zone : MonoBehaviour {
 		// Only the object tagged Player shows the contents. Leaving hides them again.
 		if (other.tag == "Player")
 			if(applyOnSelf)
-				gameObject.SetActive(true);
+				renderer.enabled = true;
 			else
             {
 				// loop through all children
@@ -36,7 +36,7 @@ public class zone : MonoBehaviour {
 	public void OnTriggerExit(Collider other) {
 		if (other.tag == "Player")
 			if(applyOnSelf)
-			  gameObject.SetActive(false);
+			  renderer.enabled = false;
 			else{
 				// loop through all children
 				foreach (Transform child in transform){

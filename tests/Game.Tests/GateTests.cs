@@ -107,12 +107,15 @@ public class GateTests : GameTest
 		zone z = Scenes.Add<zone>(Zone("zona", new Vector3(0, 0.5f, 3), 2));
 		GameObject[] kids = { Obj("laser", new Vector3(1, 0.5f, 3), 0.2f), Obj("tureta", new Vector3(-1, 0.5f, 3), 0.2f) };
 		foreach (GameObject k in kids) k.transform.parent = z.transform;
+		GameObject own = Zone("zonaProprie", new Vector3(0, 0.5f, 3), 1.5f);
+		Scenes.Add<zone>(own).applyOnSelf = true;
+		Renderer shown = Scenes.Add<Renderer>(own);
 		Host.Frame();
-		Assert.True(!kids[0].activeSelf && !kids[1].activeSelf);
+		Assert.True(!kids[0].activeSelf && !kids[1].activeSelf && !shown.enabled);
 		In(p, true, 2);
-		Assert.True(kids[0].activeSelf && kids[1].activeSelf);
+		Assert.True(kids[0].activeSelf && kids[1].activeSelf && shown.enabled);
 		In(p, false, 2);
-		Assert.True(!kids[0].activeSelf && !kids[1].activeSelf);
+		Assert.True(!kids[0].activeSelf && !kids[1].activeSelf && !shown.enabled);
 		Teleport t = Scenes.Add<Teleport>(Zone("teleport", new Vector3(0, 0.5f, -3), 1));
 		t.newPosition = Obj("tinta", new Vector3(5, 0.5f, 10), 1).transform;
 		t.effect = new GameObject("particuleTeleport", typeof(ParticleSystem));
