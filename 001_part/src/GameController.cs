@@ -662,15 +662,16 @@ public class GameController : MonoBehaviour
 			{
 				// Show the reward battle style
 				bool valid = theHud.showReward(-1*Mathf.Floor(inventory.CatXP()*0.01f) + " XP", transform.position, 1, (int) (-1*Mathf.Floor(inventory.CatXP()*0.01f)), Color.red);
+				// If the XP reward was not accepted, the guard is cleared here. Otherwise
+				// giveReward clears it when a negative type-1 reward is counted out.
+				if(!valid)
+					isRespawnInProgress = false;
 				
 				// The following gets shown only with the lives feature
 				if(isLifeFeaturePresent)
 					if(!valid)
 					{
 						theHud.showReward("-1 LIFE", transform.position, 2, -1, Color.red);
-						// If the XP reward was not accepted, the guard is cleared here. Otherwise
-						// giveReward clears it when a negative type-1 reward is counted out.
-						isRespawnInProgress = false;
 					}
 					else
 					{
