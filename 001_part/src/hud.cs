@@ -322,7 +322,7 @@ public class hud : MonoBehaviour
 					// per level from 0 up to the highest level.
 					if ( GUI.Button( posButFField ,butFortaTex[inventory.getNivelForta()], butSkin ) ) {
 						// With no upgrade bought, the tap only opens the shop hint dialog. Its id
-						// (110/111/112) comes back through OnShopNavigate.
+						// (110/111/112) comes back plus one through OnShopNavigate.
 						if ( inventory.getNivelForta() == 0) {
 							infoText.showDialog( gConst.getText( "S_GET_UPGRADE_SHOP" ) , 110, 3, true, true, "Go!" );
 						} else {
@@ -640,9 +640,9 @@ public class hud : MonoBehaviour
 			return true;
 		}
 		/// <summary>
-		/// Listener for the upgrade-hint dialog. The id arrives as a string. The ids 110/111/112
-		/// shown by the buttons do not all match the 111/112/113 handled here, and any other id is
-		/// ignored.
+		/// Listener for the upgrade-hint dialog. The id arrives as a string. Its Go! button sends
+		/// the dialog's id plus one (textDialog), so the hints 110/111/112 shown by the buttons
+		/// arrive here as 111/112/113, and any other id is ignored.
 		/// </summary>
 		virtual public void OnShopNavigate(object idobject) {
 			int id = int.Parse((string)idobject);

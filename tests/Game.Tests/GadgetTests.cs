@@ -187,6 +187,7 @@ public class GadgetTests : GameTest
 		Click("Go!");
 		Host.Frame();
 		Assert.True(Drawn("Stealth"));
+		Assert.Equal(1, fs.GetInt("shpCurTab", -1)); // DEFENSIVE
 		Click("iconButClose");
 		textDialog text = p.GetComponent<textDialog>();
 		text.showDialog("Closable", -2, -1, false);
