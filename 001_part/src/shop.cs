@@ -690,7 +690,7 @@ public class shop : MonoBehaviour {
 					}
 					GUI.Label( posPriceSmic2, 
 								new GUIContent(
-									" " + ( fs.GetInt("poolVieti") * gConst.getInt("NEW_LIFE_PRICE_Q") ), iconGoldBall), 
+									" " + ( (fs.GetInt("poolVieti") + 1) * gConst.getInt("NEW_LIFE_PRICE_Q") ), iconGoldBall), 
 							labelPretMic );
 					GUI.Label( posTitluGadgets[4], "Extra Life", labelSubtitlu );
 				}
