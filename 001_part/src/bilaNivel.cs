@@ -116,9 +116,9 @@ public class bilaNivel : MonoBehaviour
 			  if (hit.gameObject.CompareTag("Player"))  continue;
 			  if (hit.gameObject.CompareTag("Buton"))  continue;
 			  
-			  // An upward modifier of -5 makes the push point down, which lifts the bodies it
-			  // hits.
-			  hit.rigidbody.AddExplosionForce( fortaExpl, explosionPos, damageRadius, -5f,  ForceMode.Impulse );
+			  // An upward modifier of 5 puts the push's centre below the ball, which lifts the
+			  // bodies it hits.
+			  hit.rigidbody.AddExplosionForce( fortaExpl, explosionPos, damageRadius, 5f,  ForceMode.Impulse );
 		}
 		
 		Spawner.Spawn(intentionalExplosion , transform.position, Quaternion.identity);

@@ -178,8 +178,10 @@ public class LevelTests : GameTest
 	{
 		Play(3);
 		Bomb(GameObject.Find("bilaNivel").transform.position - new Vector3(0, 0, 1.5f));
+		GameObject box = MoverTests.Obj("cutie", GameObject.Find("bilaNivel").transform.position + new Vector3(2, 0, 0), 0.5f, typeof(Rigidbody), typeof(Collider));
 		Host.SetAxis("Vertical", 1);
 		Assert.True(Until(() => Drawn("FAIL - BOMB EXPLODED!"), 600));
+		Assert.True(box.rigidbody.velocity.y > 1, "the blast lifts what is near"); // the bomb's own push lifts it by 0.1
 		Assert.Null(GameObject.Find("bilaNivel"));
 		Assert.Null(GameObject.Find("bilaBomba"));
 		Assert.Equal(0, fs.GetInt("descuiat4"));
