@@ -430,11 +430,12 @@ public class hud : MonoBehaviour
 			}
 			GUI.color = new Color(1,1,1,1);
 			// --------------------------------- tutorial shop window
-			if (this.pasTutorialShop != 0 ) GUI.Window( 1, rectTutWindow, TutorialWindow, string.Empty, winTutorial );// always on top!
-			if (this.iNrSageataTut != -1) GUI.Window( 1, new Rect(0,0,Screen.width,Screen.height), GeneralArrowWindow , string.Empty, winTutorial);
+			// Each window drawn in the same pass has its own id (the in-game menu is 1).
+			if (this.pasTutorialShop != 0 ) GUI.Window( 2, rectTutWindow, TutorialWindow, string.Empty, winTutorial );// always on top!
+			if (this.iNrSageataTut != -1) GUI.Window( 3, new Rect(0,0,Screen.width,Screen.height), GeneralArrowWindow , string.Empty, winTutorial);
 			else if ( timerShowButCalibrare > 0 ) {
 				iDirSageataTut = 1;
-				GUI.Window( 1 , new Rect(0,0,Screen.width,Screen.height ), GeneralArrowWindow , string.Empty, winTutorial);
+				GUI.Window( 3 , new Rect(0,0,Screen.width,Screen.height ), GeneralArrowWindow , string.Empty, winTutorial);
 			}
 
 			// --------------------------------- draw the IGMMenu Window
