@@ -87,8 +87,8 @@ public class boloboc: MonoBehaviour {
 		float u;
 		u=0;
 		// The quadrant branches turn (x, y) into a unit direction with the original signs. If
-		// either axis is exactly 0 the raw values stay, scaled only by d.
-		if(x==0 || y==0){}
+		// one axis is exactly 0 the other becomes its sign, a unit direction too.
+		if(x==0 || y==0){ if(x!=0) x = x > 0 ? 1 : -1; if(y!=0) y = y > 0 ? 1 : -1; }
 		else if(x>0)
 		{
 			if(y > 0)
