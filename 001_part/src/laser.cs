@@ -27,10 +27,14 @@ public class laser : MonoBehaviour {
     public SignalSender enterSignals;
 	
 	/// <summary>
-	/// After the object is disabled, Update shows a zero-width beam until Start runs again.
+	/// After the object is disabled, Update shows a zero-width beam until it is enabled again.
 	/// </summary>
 	public virtual void OnDisable () {
         isEnabled = false;
+	}
+
+	public virtual void OnEnable () {
+        isEnabled = true;
 	}
 
     public virtual void Start () {

@@ -172,9 +172,10 @@ namespace UnityEngine
 		}
 
 		// --- objects ---
-		internal static void Deactivated(GameObject g)
+		// An object switched on or off: its enabled scripts hear OnEnable or OnDisable.
+		internal static void Switched(GameObject g, bool on)
 		{
-			foreach (Component c in g.components.ToArray()) if (c is MonoBehaviour mb && mb.enabled) Invoke(mb, "OnDisable", null);
+			foreach (Component c in g.components.ToArray()) if (c is MonoBehaviour mb && mb.enabled) Invoke(mb, on ? "OnEnable" : "OnDisable", null);
 		}
 
 		internal static void DestroyNow(Object o)
@@ -183,7 +184,7 @@ namespace UnityEngine
 			if (o is GameObject g)
 			{
 				foreach (Transform child in g.transform.children.ToArray()) DestroyNow(child.gameObject);
-				if (g.activeInHierarchy) Deactivated(g);
+				if (g.activeInHierarchy) Switched(g, false);
 				foreach (Component c in g.components) { c.destroyed = true; if (c is Behaviour b) behaviours.Remove(b); }
 				g.destroyed = true;
 				if (g.transform.parent != null) g.transform.parent.children.Remove(g.transform);

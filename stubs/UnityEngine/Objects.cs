@@ -99,7 +99,7 @@ namespace UnityEngine
 		{
 			if (active == value) return;
 			active = value;
-			if (!value) Host.Deactivated(this);
+			Host.Switched(this, value);
 		}
 		public void SetActiveRecursively(bool value)
 		{
@@ -153,7 +153,7 @@ namespace UnityEngine
 			{
 				if (isEnabled == value) return;
 				isEnabled = value;
-				if (!value && this is MonoBehaviour mb) Host.Invoke(mb, "OnDisable", null);
+				if (this is MonoBehaviour mb) Host.Invoke(mb, value ? "OnEnable" : "OnDisable", null);
 			}
 		}
 	}
