@@ -56,7 +56,7 @@ public class sequencer : MonoBehaviour
 					if(pingPong)
 					{
 						countUp = false;
-						curIndex = ((System.Array)objects).Length - 2;
+						curIndex = Mathf.Max(((System.Array)objects).Length - 2, 0);
 					}
 					else
 					{
@@ -71,7 +71,7 @@ public class sequencer : MonoBehaviour
 				if(curIndex < 0)
 				{
 					countUp = true;
-					curIndex = 1;
+					curIndex = Mathf.Min(1, ((System.Array)objects).Length - 1);
 				}
 			}
 			
