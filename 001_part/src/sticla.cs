@@ -37,10 +37,11 @@ public class sticla   : MonoBehaviour
 				explEmitter.Play();
 			}
 			// Deactivating first hides the bottle and stops further collisions while the destroy
-			// is delayed one second.
+			// is delayed one second. The engine does the delayed destroy, since deactivating also
+			// stops this coroutine.
 			gameObject.SetActiveRecursively(false);
-			yield return new WaitForSeconds(1f);
-			Destroy(gameObject);
+			Destroy(gameObject, 1f);
+			yield break;
 		}
 	}
 }

@@ -13,6 +13,7 @@ namespace UnityEngine
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<Behaviour> behaviours = new List<Behaviour>();
 		internal static List<Object> pendingDestroy = new List<Object>();
+		internal static List<(Object o, float time)> destroyAt = new List<(Object, float)>(); // Destroy after a delay
 		static List<Coroutine> coroutines = new List<Coroutine>();
 		internal static int frame;
 		public static bool quit;
@@ -42,7 +43,7 @@ namespace UnityEngine
 
 		static void ClearScene()
 		{
-			objects.Clear(); behaviours.Clear(); coroutines.Clear(); pendingDestroy.Clear();
+			objects.Clear(); behaviours.Clear(); coroutines.Clear(); pendingDestroy.Clear(); destroyAt.Clear();
 			Physics.Reset();
 			Time.timeScale = 1;
 		}
@@ -107,6 +108,8 @@ namespace UnityEngine
 			Each("OnGUI");
 			GUI.click = null;
 			Input.keysDown.Clear();
+			pendingDestroy.AddRange(destroyAt.FindAll(d => d.time <= Time.time).ConvertAll(d => d.o));
+			destroyAt.RemoveAll(d => d.time <= Time.time);
 			foreach (Object o in pendingDestroy.ToArray()) DestroyNow(o);
 			pendingDestroy.Clear();
 			if (Application.levelToLoad != null) { int l = Application.levelToLoad.Value; Application.levelToLoad = null; LoadLevel(l); }

@@ -39,6 +39,7 @@ namespace UnityEngine
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		public static void Destroy(Object o) { if (!ReferenceEquals(o, null)) Host.pendingDestroy.Add(o); }
+		public static void Destroy(Object o, float t) { if (!ReferenceEquals(o, null)) Host.destroyAt.Add((o, Time.time + t)); }
 		public static void DestroyObject(Object o) { Destroy(o); }
 		public static void DestroyImmediate(Object o) { Host.DestroyNow(o); }
 	}
