@@ -168,9 +168,10 @@ public class camFollow : MonoBehaviour {
 		transform.position = tmp;	
 		//---
 		Vector3 deltaPos = playerPos - transform.position;
-		// Position change is sampled every fourth frame, so dividing by 4 frames' time gives
-		// per-second speed; a frame time far from the average skews it.
-		Vector3 playerSpeed = (playerPos - lastPlayerPos)/(4*Time.deltaTime);
+		// Position change is sampled every fourth frame, so it is divided by the time of the 1 to
+		// 4 frames since that sample to give per-second speed; a frame time far from the average
+		// skews it.
+		Vector3 playerSpeed = (playerPos - lastPlayerPos)/((frameCounter == 0 ? 4 : frameCounter)*Time.deltaTime);
 		float playerSpeedSQ = playerSpeed.sqrMagnitude;
 		// Target speed coefficient is at least 0.8 and reaches 1 at speed 1.79 (1.79^2/16 + 0.8 is
 		// about 1).
