@@ -393,8 +393,9 @@ public class playerMesaje : MonoBehaviour
 				
 			fs.BulkAdd(ckSetari);
 			
-			//reset error?
-			fs.SetInt("errSetari",0);
+			//reset error? A line that fails its check, or comes with no key, decrypts to nothing and
+			// leaves the error set, so the settings are asked for again.
+			fs.SetInt("errSetari", ckSetari.Length == 0 ? 1 : 0);
 			
 			int iZiSr = myUtilMgr.getTheDay();
 			int iLuniSr = myUtilMgr.getTheMonth();
