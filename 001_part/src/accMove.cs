@@ -202,6 +202,13 @@ public class accMove : MonoBehaviour {
 		ReadCalibration();
 	}
 	
+	public virtual void OnDestroy()
+	{
+		// The debug displays are kept across scene loads (HideAndDontSave), so they go with the ball.
+		if (gui) Destroy(gui.gameObject);
+		if (gui2) Destroy(gui2.gameObject);
+	}
+	
 	
 	public virtual void FixedUpdate()
 	{
