@@ -677,8 +677,8 @@ public class hud : MonoBehaviour
 			accInput = player.GetComponent<accMove>();
 			audioS = player.GetComponent<AudioSource>();
 			sndMgr = player.GetComponent<SoundMgr>();
-			if ( fs.GetInt("srvIsAlphaVersion",0) == 1 && fs.GetInt("tiamMaiDat",0) == 1) {
-				fs.GetInt("tiamMaiDat",1);
+			if ( fs.GetInt("srvIsAlphaVersion",0) == 1 && fs.GetInt("tiamMaiDat",0) == 0) {
+				fs.SetInt("tiamMaiDat",1);
 				inventory.Venit(1000);
 			}
 			
