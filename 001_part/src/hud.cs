@@ -710,7 +710,7 @@ public class hud : MonoBehaviour
 
 			// -------------- draw out label positions, and adjust positions
 
-			float dif = Screen.width / (!isLifeFeaturePresent ? 6*wh.y : 7) ;
+			float dif = Screen.width / (!isLifeFeaturePresent ? 6*wh.y : 7*wh.y) ;
 			float pozXRel = 25; // pozitia lor relativa computata pe realWidth
 			posTimeLabel = new Vector2( dif * 0 + pozXRel ,posTimeLabel.y * wh.y);
 			posGoldLabel = new Vector2( dif * 1 + pozXRel , posGoldLabel.y * wh.y);
