@@ -76,7 +76,7 @@ public class lift : MonoBehaviour {
 			transform.Translate(heading * (goingUp ? 1 : 0.5f) * Viteza * Time.deltaTime);
 			yield return null;
 		}
-		audios.PlayOneShot(sfxDestination);
+		if(bAudio) audios.PlayOneShot(sfxDestination);
 		bIsRunning = false;
 		// Buttons are released only when there is a floor to go to in that direction, so the
 		// button at the top or bottom stays pressed.
