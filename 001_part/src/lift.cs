@@ -38,8 +38,10 @@ public class lift : MonoBehaviour {
 		  		bAudio = false;
 		  	}
 		  }else if(cmd == "PLAY"){
-		  	if(audios)
+		  	if(audios){
+		  		audios.Play();
 		  		bAudio = true;
+		  	}
 		  }
 	}
 
