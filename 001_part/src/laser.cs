@@ -94,8 +94,8 @@ public class laser : MonoBehaviour {
 		        if(!isPlayingAlarm){
                     enterSignals.SendSignals(this);
 		            myAudioSource.Play();
-					// With lookAtOnlyOnce false the camera never looks at the target.
-					if(lookAtOnEnter && !lookedAt && lookAtOnlyOnce){
+					// With lookAtOnlyOnce false the camera looks at the target on every alarm.
+					if(lookAtOnEnter && (!lookedAt || !lookAtOnlyOnce)){
 						lookedAt = true;
 						cameraFollowComp.LookAtMe(lookAtOnEnter, secToLookAt, 1);
 					}
