@@ -36,7 +36,7 @@ public class JetAbur : MonoBehaviour {
 		initialMinEmission = emittor.minEmission;
 		initialMaxEmission = emittor.maxEmission;
 		
-		GameObject.FindWithTag("Player").GetComponent<SoundMgr>().RegisterListener(base.gameObject, "SoundManagerHook", 0, this);
+		GameObject.FindWithTag("Player").GetComponent<SoundMgr>().RegisterListener(gameObject, "SoundManagerHook", 0, this);
 		
 		// Runs after the inspector emission rates are saved, so the jet starts idle and can later
 		// be restored to full rate.

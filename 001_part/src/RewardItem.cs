@@ -83,18 +83,18 @@ public class RewardItem {
 						return true;
 				} else {
 					Vector2 diff = (finalPos - pos);
-					float dir = diff.sqrMagnitude;
+					float distSq = diff.sqrMagnitude;
 					// Alpha runs from 1.1 at the start down toward 0.1 on arrival. Below 0.11, or
 					// within 0.1 squared distance, the item finishes.
-					alpha = 0.1f+dir/maxLength;
-					if(dir<0.1f || alpha<0.11f)
+					alpha = 0.1f+distSq/maxLength;
+					if(distSq<0.1f || alpha<0.11f)
 						return true;
 					diff.Normalize();
-					if(dir > 0.5f)
-						dir = 0.5f;
+					if(distSq > 0.5f)
+						distSq = 0.5f;
 					// Divides by the squared distance clamped to at most 0.5, so steps get faster
 					// near the target. At 0.25 the step is 4 times speedTranslate.
-					diff/=dir;
+					diff/=distSq;
 					if(size > 0.8f)
 						size-=Time.deltaTime*speedGrow;
 					pos+=diff*Time.deltaTime*speedTranslate;

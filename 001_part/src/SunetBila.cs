@@ -18,7 +18,7 @@ public class SunetBila : MonoBehaviour {
 	public virtual void  Start ( )	{
 		gameController = GameObject.FindWithTag("Player").GetComponent<GameController>();
 		
-		GameObject.FindWithTag("Player").GetComponent<SoundMgr>().RegisterListener(base.gameObject, "SoundManagerHook", 0, this);
+		GameObject.FindWithTag("Player").GetComponent<SoundMgr>().RegisterListener(gameObject, "SoundManagerHook", 0, this);
 		
 		currentMaterialIndex = -1;
 	}
@@ -90,17 +90,17 @@ public class SunetBila : MonoBehaviour {
 		if(!(Mathf.Clamp01(collisionInfo.relativeVelocity.magnitude / 16) >= thresCiocnire))
 				return;
 		nrCiocniri++;
-		string matNaame = null;
+		string matName = null;
 		if (collisionInfo.collider.sharedMaterial)
-			matNaame = collisionInfo.collider.sharedMaterial.name;
+			matName = collisionInfo.collider.sharedMaterial.name;
 		else
-			matNaame = "DEFAULT";
+			matName = "DEFAULT";
 		
 		int noMat = 0;
 		
 		// There is no "NoSound" case here, so impacts use only indexes 0–2. Unknown names and a
 		// missing material ("DEFAULT") fall back to index 0. soundCiocnire needs 3 clips.
-		switch(matNaame){
+		switch(matName){
 			case "Lemn": noMat=0;break;
 			case "sticla": noMat=1; break;
 			case "Plasa": noMat=2; break;

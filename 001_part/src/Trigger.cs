@@ -35,7 +35,7 @@ public class Trigger : MonoBehaviour {
 			enterSignals.SendSignals(this);
 			
 			if(sendMessageToIntruder)
-				other.gameObject.SendMessage(messageAction, base.gameObject.name, SendMessageOptions.DontRequireReceiver);
+				other.gameObject.SendMessage(messageAction, gameObject.name, SendMessageOptions.DontRequireReceiver);
 				
 			if(lookAtOnEnter)
 				cameraFollowComp.LookAtMe(lookAtOnEnter, secToLookAt, 1);

@@ -249,7 +249,7 @@ public class accMove : MonoBehaviour {
 			return ;
 		
 		
-		Vector3 forceZ = Vector3.zero;
+		Vector3 force = Vector3.zero;
 		if (isBallBreaking)
 		{
 			rigidbody.velocity = Vector3.Lerp(rigidbody.velocity, Vector3.zero, coefBreak * Time.deltaTime);
@@ -258,12 +258,12 @@ public class accMove : MonoBehaviour {
 		else
 		{
 			if (isBallInAir)
-				forceZ = inAirModifier * accRelativeToGround * Sensitivity * Time.deltaTime;
+				force = inAirModifier * accRelativeToGround * Sensitivity * Time.deltaTime;
 			else
-				forceZ = accRelativeToGround * Sensitivity * Time.deltaTime;
+				force = accRelativeToGround * Sensitivity * Time.deltaTime;
 			
 			try{
-				rigidbody.AddForce(forceZ);
+				rigidbody.AddForce(force);
 			}
 			catch(System.Exception)
 			{

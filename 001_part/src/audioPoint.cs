@@ -95,7 +95,7 @@ public class audioPoint : MonoBehaviour
 	/// </summary>
 	public virtual void Update()
 	{
-		var num = alpha;
+		var oldAlpha = alpha;
 		if (!isHiding)
 		{
 			alpha = alpha - Time.deltaTime;
@@ -105,7 +105,7 @@ public class audioPoint : MonoBehaviour
 			alpha = alpha + Time.deltaTime;
 		}
 		alpha = Mathf.Clamp01(alpha);
-		if (num != alpha)
+		if (oldAlpha != alpha)
 		{
 			mat.SetFloat("_Fadein", alpha);
 		}

@@ -52,10 +52,10 @@ public class bilaAlba : MonoBehaviour
 
 	public virtual void Start()
 	{
-		var transform = base.transform.Find("particles");
-		if (transform)
+		var particles = transform.Find("particles");
+		if (particles)
 		{
-			explEmitter = transform.GetComponent<ParticleSystem>();
+			explEmitter = particles.GetComponent<ParticleSystem>();
 		}
 		theHud = GameObject.FindWithTag("Player").GetComponent<hud>();
 
@@ -117,11 +117,11 @@ public class bilaAlba : MonoBehaviour
 				xpGiven = true;
 				if (xpAmmount > 0)
 				{
-					theHud.showReward("+" + xpAmmount + " XP", base.transform.position, 1, xpAmmount, textOutlineColor);
+					theHud.showReward("+" + xpAmmount + " XP", transform.position, 1, xpAmmount, textOutlineColor);
 				}
 				else
 				{
-					theHud.showReward(xpAmmount + " XP", base.transform.position, 1, xpAmmount, textOutlineColor);
+					theHud.showReward(xpAmmount + " XP", transform.position, 1, xpAmmount, textOutlineColor);
 				}
 			}
 		}
@@ -153,7 +153,7 @@ public class bilaAlba : MonoBehaviour
 		}
 		if (activationRadius != 0)
 		{
-			var direction = playerTransf.position - base.transform.position;
+			var direction = playerTransf.position - transform.position;
 			var sqrMagnitude = direction.sqrMagnitude;
 			// The pull applies only when the height gap is below activationDeltaHeight, 0.01 by
 			// default.

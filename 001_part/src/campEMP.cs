@@ -23,19 +23,19 @@ public class campEMP : MonoBehaviour {
 		float myDamageRadius = damageRadius * (inventory.getNivelEMP() + 1);
 		Vector3 explosionPos = transform.position;
 		Collider[] colliders = Physics.OverlapSphere (explosionPos, myDamageRadius);
-		foreach (Collider uaa in colliders) {
-			if(!uaa)
+		foreach (Collider col in colliders) {
+			if(!col)
 				continue;
 			
 			// The player and the power-up itself are never shocked; objects without a doEMPShock
 			// handler are skipped without error.
-			if(uaa.gameObject == gameObject) // this is our m8!
+			if(col.gameObject == gameObject) // this is our m8!
 				continue;
 
-			if(uaa.gameObject.CompareTag("Player"))
+			if(col.gameObject.CompareTag("Player"))
 				continue;
 
-			uaa.gameObject.SendMessage("doEMPShock", null, SendMessageOptions.DontRequireReceiver);
+			col.gameObject.SendMessage("doEMPShock", null, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 	

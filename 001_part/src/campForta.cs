@@ -23,22 +23,22 @@ public class campForta : MonoBehaviour {
 		float myDamageRadius = damageRadius * (inventory.getNivelForta() + 1);
 		Vector3 explosionPos = transform.position;
 		Collider[] colliders = Physics.OverlapSphere (explosionPos, myDamageRadius);
-		foreach (Collider uaa in colliders) {
-			if(!uaa)
+		foreach (Collider col in colliders) {
+			if(!col)
 				continue;
 			
 			// Triggers are skipped so only solid bodies are pushed.
-			if(uaa.isTrigger)
+			if(col.isTrigger)
 				continue;
-			if(uaa.gameObject == gameObject) // this is our m8!
+			if(col.gameObject == gameObject) // this is our m8!
 				continue;
 
-			if(uaa.rigidbody) {
+			if(col.rigidbody) {
 				// Centring the blast half a unit below each body gives it an upward push.
-				explosionPos.y = uaa.transform.position.y - 0.5f;
+				explosionPos.y = col.transform.position.y - 0.5f;
 				
-				if(!uaa.gameObject.CompareTag("Player"))
-					uaa.rigidbody.AddExplosionForce(power, explosionPos, myDamageRadius, -5, ForceMode.Impulse);
+				if(!col.gameObject.CompareTag("Player"))
+					col.rigidbody.AddExplosionForce(power, explosionPos, myDamageRadius, -5, ForceMode.Impulse);
 			}
 		}
 	}

@@ -14,15 +14,15 @@ public class cutremur : MonoBehaviour {
 	}
 	
     public virtual void DoShock (float power) {
-	    var transform = this.transform.position;
-	    var cols = Physics.OverlapSphere(transform, damageRadius);
+	    var explosionPos = transform.position;
+	    var cols = Physics.OverlapSphere(explosionPos, damageRadius);
 	    foreach (Collider col in cols) {
 	        // Colliders destroyed during the frame show up as null here.
 	        if (!col) continue; //object was deleted somewhere else
 	        if (col.isTrigger) continue;  //is this a trigger?
 	        if (col.gameObject == gameObject) continue;
             // Upward modifier 5 lifts bodies as well as pushing them out.
-            if(col.rigidbody) col.rigidbody.AddExplosionForce(power, transform, damageRadius, 5);
+            if(col.rigidbody) col.rigidbody.AddExplosionForce(power, explosionPos, damageRadius, 5);
 	    }
 	}
 	

@@ -394,8 +394,7 @@ public class hud : MonoBehaviour
 				GUI.matrix = Matrix4x4.TRS(new Vector3(0,0,0), Quaternion.identity, new Vector3(rezizeFact,rezizeFact,1) );
 				GUI.color = rewardItems[i].outlineColor;
 				
-				float albt = rewardItems[i].alpha;
-				GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, albt);
+				GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, rewardItems[i].alpha);
 				GUI.skin.font = this.fontBold;
 				GUI.Label( new Rect( (rewardItems[i].pos.x + deltaTextOutline)/rezizeFact , (rewardItems[i].pos.y + deltaTextOutline)/rezizeFact , generalLabelWidth, generalLabelHeight) , rewardItems[i].@string  ); // In drawing index 0 : rewardAmount
 				GUI.skin.font = this.fontNormal;
@@ -817,13 +816,13 @@ public class hud : MonoBehaviour
 			                     fontBold , fontNormal , iconBombShield , iconW , rezizeMatrix);
 			
 			
-			Vector2 tHumobilizer = this.stilTimerBut.CalcSize( new GUIContent("TOUCH TO  START"));
+			Vector2 touchTextSize = this.stilTimerBut.CalcSize( new GUIContent("TOUCH TO  START"));
 			// Centres the text under the rezizeMatrix scale. The X centre is turned into design
 			// units by dividing by wh.y.
-			Vector2 sssLocal = new Vector2( ( wReferinta / 2 * this.wh.x ) / this.wh.y - tHumobilizer.x/2,
-			                               hReferinta / 2 - tHumobilizer.y / 2);
+			Vector2 touchToStartPos = new Vector2( ( wReferinta / 2 * this.wh.x ) / this.wh.y - touchTextSize.x/2,
+			                               hReferinta / 2 - touchTextSize.y / 2);
 			touchToStart = gameObject.AddComponent (typeof(outlineText)) as outlineText;
-			touchToStart.Setup( "TOUCH TO  START" , sssLocal , 250,60, deltaTextOutline , Color.white , Color.blue ,
+			touchToStart.Setup( "TOUCH TO  START" , touchToStartPos , 250,60, deltaTextOutline , Color.white , Color.blue ,
 			                 fontBig , fontBig , null , 0 , rezizeMatrix);
 
 			// in sfarsit, write  - refresh the types of buttons avail

@@ -49,28 +49,27 @@ public class motorLiniar2 : MonoBehaviour
 	{
 		// Does nothing until a rigidbody is assigned.
 		if(!bStarted || !rb ) return;
-		// This local hides the public offset field; the field is read as this.deltaPos.
-		Vector3 deltaPos = new Vector3() ;
+		Vector3 toTarget = new Vector3() ;
 		if(bGoTowardsDest)
 		{
-			deltaPos = this.deltaPos + posStart - rb .position;
-			if(deltaPos.sqrMagnitude < fEroare)
+			toTarget = deltaPos + posStart - rb .position;
+			if(toTarget.sqrMagnitude < fEroare)
 			{
 				timpPlecare = Time.time + TimpStationare ;
 				bGoTowardsDest = false;
 			}else
 			if(timpPlecare < Time.time)
 			{
-		 	   deltaPos.Normalize();
+		 	   toTarget.Normalize();
 			   
-		       rb.MovePosition(rb.position + deltaPos*Viteza*Time.deltaTime);
+		       rb.MovePosition(rb.position + toTarget*Viteza*Time.deltaTime);
 			}
 			
 			
 		}else
 		{
-			deltaPos = posStart - rb.position;
-			if(deltaPos.sqrMagnitude < fEroare)
+			toTarget = posStart - rb.position;
+			if(toTarget.sqrMagnitude < fEroare)
 			{
 				timpPlecare = Time.time + TimpStationare ;
 				bGoTowardsDest = true;
@@ -78,8 +77,8 @@ public class motorLiniar2 : MonoBehaviour
 			}else
 			if(timpPlecare < Time.time)
 			{
-		 	   deltaPos.Normalize();
-		 	   rb.MovePosition(rb.position + deltaPos*Viteza*Time.deltaTime);
+		 	   toTarget.Normalize();
+		 	   rb.MovePosition(rb.position + toTarget*Viteza*Time.deltaTime);
 			   
 			  
 			}

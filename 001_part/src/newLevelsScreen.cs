@@ -382,10 +382,10 @@ public class newLevelsScreen : ScreenController {
 			fs.FlushSave();
 
 			menuControl i = null;
-			System.Collections.IEnumerator iterator9 = levelButtons.GetEnumerator();
-			while ( iterator9.MoveNext())
+			System.Collections.IEnumerator iterator = levelButtons.GetEnumerator();
+			while ( iterator.MoveNext())
 			{
-				object item = iterator9.Current;
+				object item = iterator.Current;
 				// Coerce converts items that are not already menuControl before the cast.
 				if (!(item is menuControl)) item =  Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(menuControl));
 				i = (menuControl)item;
@@ -417,10 +417,10 @@ public class newLevelsScreen : ScreenController {
 	public virtual void ShowAllExcept(string butName) {
 
 		menuControl i = null;
-		System.Collections.IEnumerator iterator9 = levelButtons.GetEnumerator();
-		while ( iterator9.MoveNext())
+		System.Collections.IEnumerator iterator = levelButtons.GetEnumerator();
+		while ( iterator.MoveNext())
 		{
-			object item = iterator9.Current;
+			object item = iterator.Current;
 			if (!(item is menuControl)) item =  Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(menuControl));
 			i = (menuControl)item;
 
