@@ -64,10 +64,4 @@ namespace UnityScript.Lang
 
 		static bool IsDigit(char c) { return c >= '0' && c <= '9'; }
 	}
-
-	public static class Extensions
-	{
-		public static int get_length(Array a) { return a.Length; }
-		public static int get_length(string s) { return s.Length; }
-	}
 }

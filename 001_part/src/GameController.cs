@@ -159,7 +159,7 @@ public class GameController : MonoBehaviour
 		// we may not have a ball to track - when it's a game over scene, we don't
 		GameObject bilaNiv = GameObject.Find("bilaNivel");
 		if(bilaNiv)
-			BilaNivel = bilaNiv.gameObject.GetComponent<bilaNivel>();
+			BilaNivel = bilaNiv.GetComponent<bilaNivel>();
 		
 		// Find out which level number is going to be played			
 		lvNumber = Application.loadedLevel;
@@ -836,7 +836,6 @@ public class GameController : MonoBehaviour
 	public virtual Color getLevelTimerColor()
 	{
 		Color back;
-		back = new Color();
 		Color orange = new Color(1.0f, 0.5f, 0.0f, 1.0f);
 		
 		// Color bands: above 60 s green, above 40 yellow, above 20 orange, otherwise red, always
@@ -1023,7 +1022,7 @@ public class GameController : MonoBehaviour
 		
 		// Restore bomb shield value at a rate taken from the level of the bomb shield upgrades
 		if(bombShieldValue < 100)
-			bombShieldValue += ( (1 << ((  Mathf.Max(fs.GetInt("nivelScutBomba"), fs.GetInt("nivelScutBombaTemporar"))) & 31)) * 0.7f) * Time.deltaTime;
+			bombShieldValue += ( (1 << Mathf.Max(fs.GetInt("nivelScutBomba"), fs.GetInt("nivelScutBombaTemporar"))) * 0.7f) * Time.deltaTime;
 		else
 			bombShieldValue = 100;
 		

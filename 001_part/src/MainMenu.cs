@@ -86,7 +86,7 @@ public class MainMenu : UnityEngine.MonoBehaviour
 		
 		ourCamera.FadeOut((int)(fade_speed)); 
 
-		yield return new UnityEngine.WaitForSeconds ((float)(1-0.1));
+		yield return new UnityEngine.WaitForSeconds (0.9f);
 
 		// A scene index above the configured maximum level is treated as the training level.
 		if(gConst.getInt("I_NIV_MAX")<n)

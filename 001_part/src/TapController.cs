@@ -100,7 +100,7 @@ public class TapController : MonoBehaviour
 						Debug.LogWarning("TapCtrl SWIPE "+(curPos.x-oldPos.x));
 					// Sends the delta since the previous move, not since the start, as "dx|dy";
 					// e.g. moving from (100,50) to (112,47) sends "12|-3".
-					swipeSignals.SendSignals(this, (object)(((curPos.x-oldPos.x) + "|") + (curPos.y-oldPos.y)));
+					swipeSignals.SendSignals(this, ((curPos.x-oldPos.x) + "|") + (curPos.y-oldPos.y));
 				}
 				// Moving oldPos here keeps each swipe signal an increment from the last frame.
 				oldPos = curPos;
@@ -117,7 +117,7 @@ public class TapController : MonoBehaviour
 					ray = mainCamera.ScreenPointToRay(Input.GetTouch(0).position);
 					if (Physics.Raycast(ray, out hit, 100f))
 					{
-						tapSignals.SendSignals(this, (object)hit.collider.name);
+						tapSignals.SendSignals(this, hit.collider.name);
 					}
 				}
 				else

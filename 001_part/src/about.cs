@@ -85,13 +85,11 @@ public class about: MonoBehaviour
 	// Use this for initialization
 	virtual public void Start () 
 	{
-		audioS = GameObject.FindWithTag("Player").GetComponent<AudioSource>() as AudioSource;
-		theHud = GameObject.FindWithTag("Player").GetComponent<hud>() as hud;
-		GameObject c;
-		c = null;
-		c = GameObject.Find("MainMenuController") as GameObject;
+		audioS = GameObject.FindWithTag("Player").GetComponent<AudioSource>();
+		theHud = GameObject.FindWithTag("Player").GetComponent<hud>();
+		GameObject c = GameObject.Find("MainMenuController");
 		if(c)
-			mainMenu = c.GetComponent<MainMenu>() as MainMenu;
+			mainMenu = c.GetComponent<MainMenu>();
 
 		// Ratio of screen size to the 840x470 reference. Only wh.y is used when drawing.
 		wh = new Vector2(1.0f*Screen.width/wReferinta,1.0f*Screen.height/hReferinta);

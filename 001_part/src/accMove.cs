@@ -108,7 +108,7 @@ public class accMove : MonoBehaviour {
 		
 		// fAlpha is the negative tilt angle, in degrees, between the resting acceleration and
 		// straight down the screen (0,0,-1).
-		fAlpha = (float)(-180.0f * Mathf.Acos( Vector3.Dot(new Vector3(0, 0, -1), normalAcc) ) / Mathf.PI);
+		fAlpha = -180.0f * Mathf.Acos( Vector3.Dot(new Vector3(0, 0, -1), normalAcc) ) / Mathf.PI;
 		fs.SetFloat("calibAccfAlpha", fAlpha);
 		// The rotation axis is perpendicular to both the rest reading and (0,0,-1); FixedUpdate
 		// rotates readings about it by -fAlpha to undo the rest tilt.
@@ -179,21 +179,21 @@ public class accMove : MonoBehaviour {
 		
 		// debug info start!!!!!
 		
-		if ( ! ((bool)(UnityEngine.Object) gui))
+		if ( ! gui)
 		{
 			GameObject go = new GameObject("DEbug Display", (new System.Type[]{typeof(GUIText)}));
 			go.hideFlags = HideFlags.HideAndDontSave;
 			go.transform.position = new Vector3(0, 0, 0);
-			gui = (GUIText) ((GUIText) go.guiText);
+			gui = go.guiText;
 			gui.pixelOffset = new Vector2(5, 100);
 		}
 		
-		if ( ! ((bool)(UnityEngine.Object) gui2))
+		if ( ! gui2)
 		{
 			GameObject go2 = new GameObject("DEbug Display2", (new System.Type[]{typeof(GUIText)}));
 			go2.hideFlags = HideFlags.HideAndDontSave;
 			go2.transform.position = new Vector3(0, 0, 0);
-			gui2 = (GUIText) ((GUIText) go2.guiText);
+			gui2 = go2.guiText;
 			gui2.pixelOffset = new Vector2(5, 75);
 		}
 		
@@ -221,10 +221,10 @@ public class accMove : MonoBehaviour {
 		accRelativeToGround.y = - 1 * speedGravityCoeff * rigidbody.velocity.sqrMagnitude * Time.deltaTime;
 		
 		// Keyboard or joystick input, when present, replaces the tilt reading on x and z.
-		if ((float)Input.GetAxis("Horizontal") != 0 || (float)Input.GetAxis("Vertical") != 0)
+		if (Input.GetAxis("Horizontal") != 0 || Input.GetAxis("Vertical") != 0)
 		{
-			accRelativeToGround.x = (float)Input.GetAxis("Horizontal");
-			accRelativeToGround.z = (float)Input.GetAxis("Vertical");
+			accRelativeToGround.x = Input.GetAxis("Horizontal");
+			accRelativeToGround.z = Input.GetAxis("Vertical");
 		}
 		
 		lastPitch = - 1 * accRelativeToGround.z;

@@ -69,7 +69,7 @@ public class audioPoint : MonoBehaviour
 				}
 				// Random.Range(int, int) excludes the upper bound, so the index stays within
 				// 0..length-1. An empty musicList makes this throw.
-				myAudioSource.clip = musicList[(int) Mathf.Round(UnityEngine.Random.Range(0, Extensions.get_length((Array) musicList)))];
+				myAudioSource.clip = musicList[UnityEngine.Random.Range(0, musicList.Length)];
 				myAudioSource.Play();
 				GetComponent<Rigidbody>().angularVelocity = Vector3.up * 30f;
 				isHiding = false;

@@ -142,7 +142,6 @@ public class bilaBomba : MonoBehaviour
 			if( explEmitter ) explEmitter.Play();
 		}
 		
-		float power=10;
 		Vector3 explosionPos = transform.position;
 		Collider[] colliders = Physics.OverlapSphere (explosionPos, damageRadius);
 		foreach( Collider hit in colliders )

@@ -57,7 +57,7 @@ public class boloboc: MonoBehaviour {
 	// Start: initializare referinta
 	virtual public void  Start() 
 	{
-		accInput = GameObject.FindWithTag("Player").GetComponent<accMove>() as accMove;
+		accInput = GameObject.FindWithTag("Player").GetComponent<accMove>();
 	} // Start
 	
 	// ShowGlow: seteaza glow-ul

@@ -18,8 +18,8 @@ public class checkpoint : MonoBehaviour {
 	    color.r = 1;
 		color.a = 1;
 	    mat.SetColor("_TintColor", color);
-        gameController = GameObject.FindWithTag("Player").GetComponent<GameController>() as GameController;
-		theHud = GameObject.FindWithTag("Player").GetComponent<hud>() as hud;
+        gameController = GameObject.FindWithTag("Player").GetComponent<GameController>();
+		theHud = GameObject.FindWithTag("Player").GetComponent<hud>();
 	    myAudioSource = gameObject.GetComponent<AudioSource>();
         if (emitorPart) emitorPart.Play();
 		GameObject.FindWithTag("Player").GetComponent<SavepointMgr>().RegisterListener(this.gameObject, "SavepointHook", 0, this);

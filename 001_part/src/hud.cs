@@ -1153,7 +1153,7 @@ public class hud : MonoBehaviour
 			if ( ! show ) bWantsToExit = true;
 			if ( show ) {
 				FastShowInfoText( false );
-				Time.timeScale = 00;
+				Time.timeScale = 0;
 				sndMgr.doGeneralPause();
 				changeBackgroundMusic(musicIGM);//sunetul de fundal in IGM
 				ads.instance.showAds(true);

@@ -32,7 +32,7 @@ public class infoPoint : MonoBehaviour {
     public virtual IEnumerator Start () {
 	    mat = renderer.material;
 	    alpha = mat.GetFloat("_Fadein");
-		text = GameObject.FindWithTag("Player").GetComponent<textDialog>() as textDialog;
+		text = GameObject.FindWithTag("Player").GetComponent<textDialog>();
         // Random delay so several info points do not spin in step.
         yield return new WaitForSeconds(Random.Range(0.1f, 1f));
 		rigidbody.angularVelocity = Vector3.up * 3;

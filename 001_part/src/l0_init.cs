@@ -25,7 +25,7 @@ public class l0_init : UnityEngine.MonoBehaviour
 		accInput.FreezeBall (true);
 		theHud				=  UnityEngine.GameObject.FindWithTag("Player").GetComponent<hud>();
 		UnityEngine.GameObject bn	= UnityEngine.GameObject.Find("bilaNivel");
-		if(bn) BilaNivel = (bilaNivel)bn.gameObject.GetComponent(typeof(bilaNivel));
+		if(bn) BilaNivel = (bilaNivel)bn.GetComponent(typeof(bilaNivel));
 
 		text	= 	 UnityEngine.GameObject.FindWithTag("Player").GetComponent<textDialog>();
 		// Every dialog closed after this call reports its id to OnDialogDone, so the ids passed to

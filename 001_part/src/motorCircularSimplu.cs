@@ -95,7 +95,7 @@ public class motorCircularSimplu : MonoBehaviour
 
 	public virtual void  Start()
 	{
-		audios = gameObject.GetComponent<AudioSource>() as AudioSource ;
+		audios = gameObject.GetComponent<AudioSource>();
 		// Requires an object tagged "Player" that carries a SoundMgr.
 		GameObject.FindWithTag("Player").GetComponent<SoundMgr>().RegisterListener(this.gameObject, "SoundManagerHook", 0f, this);
 		 if(startOnAwake == true){ bStarted = true;

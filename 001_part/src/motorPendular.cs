@@ -100,7 +100,7 @@ public class motorPendular : MonoBehaviour
 
 	public virtual void  Start()
 	{
-		audios = gameObject.GetComponent<AudioSource>() as AudioSource ;
+		audios = gameObject.GetComponent<AudioSource>();
 		GameObject.FindWithTag("Player").GetComponent<SoundMgr>().RegisterListener(this.gameObject, "SoundManagerHook", 0f, this);
 		if(startOnAwake == true){ bStarted = true;
 		  		if(audios) 

@@ -163,8 +163,6 @@ public class newLevelsScreen : ScreenController {
 		while (rotInProgress)
 			yield return null;
 
-		isReady= true;
-
 		isReady = false;
 
 		rotInProgress = true;
@@ -386,13 +384,11 @@ public class newLevelsScreen : ScreenController {
 			while ( iterator.MoveNext())
 			{
 				object item = iterator.Current;
-				// Coerce converts items that are not already menuControl before the cast.
-				if (!(item is menuControl)) item =  Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(menuControl));
 				i = (menuControl)item;
 			
 				if (i.name == "butLevel"+curLevel ) {
 					                 
-			        i.transform.Find("stelute").GetComponent<steluteBut>().Refresh(); ;
+			        i.transform.Find("stelute").GetComponent<steluteBut>().Refresh();
 					break;
 
 				}
@@ -421,7 +417,6 @@ public class newLevelsScreen : ScreenController {
 		while ( iterator.MoveNext())
 		{
 			object item = iterator.Current;
-			if (!(item is menuControl)) item =  Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(menuControl));
 			i = (menuControl)item;
 
 			if (i.name == butName) {

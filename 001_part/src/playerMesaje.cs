@@ -20,9 +20,7 @@ public class playerMesaje : MonoBehaviour
 	
 	void Start ()
 	{
-		GameObject gMes = null;
-		
-		gMes = GameObject.Find("MainMenuController");
+		GameObject gMes = GameObject.Find("MainMenuController");
 		if(gMes) 
 			mMeniu = gMes.GetComponent<MainMenu>();
 

@@ -23,7 +23,7 @@ public class sequencer : MonoBehaviour
 	
 	public bool doActivateObject(int index, bool activate)
 	{
-		if(index >= 0 && index < ((System.Array)objects).Length )
+		if(index >= 0 && index < objects.Length )
 		{
 			if(activate)
 				objects[index].SendMessage(actionOn, null, SendMessageOptions.DontRequireReceiver);
@@ -52,11 +52,11 @@ public class sequencer : MonoBehaviour
 			{
 				curIndex++;	
 				
-				if(curIndex >= ((System.Array)objects).Length )
+				if(curIndex >= objects.Length )
 					if(pingPong)
 					{
 						countUp = false;
-						curIndex = Mathf.Max(((System.Array)objects).Length - 2, 0);
+						curIndex = Mathf.Max(objects.Length - 2, 0);
 					}
 					else
 					{
@@ -71,7 +71,7 @@ public class sequencer : MonoBehaviour
 				if(curIndex < 0)
 				{
 					countUp = true;
-					curIndex = Mathf.Min(1, ((System.Array)objects).Length - 1);
+					curIndex = Mathf.Min(1, objects.Length - 1);
 				}
 			}
 			

@@ -929,7 +929,6 @@ public class shop : MonoBehaviour {
 				if( cumparaAcum || gBuyCurItem ) {
 					gBuyCurItem = false;
 					cumparaAcum = false;
-					p = fs.GetInt( "cumparatVopsea" + (curPaintPage * 2 + curSlot), 0 );
 					x =fs.GetInt( "cumparatVopsea" + (curPaintPage * 2 + curSlot), 0 ) != 0 ? 0 : 10;
 					if( inventory.CatiBani() >= x ) {
 						fs.SetInt( "cumparatVopsea" + (curPaintPage * 2 + curSlot), 1);

@@ -127,9 +127,7 @@ public class statWindow : MonoBehaviour
         int min = (int)Mathf.Floor(time / 60);
         int sec = (int)Mathf.Floor(time - min * 60);
 
-        string str = (Mathf.Floor(min / 10) <= 0 ? "0" + min : "" + min) + " : " + (Mathf.Floor(sec / 10) <= 0 ? "0" + sec : "" + sec);
-
-        return str;
+        return (Mathf.Floor(min / 10) <= 0 ? "0" + min : "" + min) + " : " + (Mathf.Floor(sec / 10) <= 0 ? "0" + sec : "" + sec);
     }
 
     public virtual void ShowStats(string title, string hint, bool bHasWon, int nextLevel, int goldTotal,
@@ -429,8 +427,7 @@ public class statWindow : MonoBehaviour
         if (levelXpDiff < 0)
             levelXpDiff = 0;
 
-        Matrix4x4 storeMatrix = new Matrix4x4();
-        storeMatrix = GUI.matrix;
+        Matrix4x4 storeMatrix = GUI.matrix;
 
         GUI.matrix = Matrix4x4.TRS(
              new Vector3((Screen.width - (sizeStats.x * wh.y)) / 2, Screen.height - (sizeStats.y * wh.y), 0),

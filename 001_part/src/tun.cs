@@ -74,7 +74,7 @@ public class tun   : MonoBehaviour
 			GameObject spawned  = Spawner.Spawn ( ammo , transform.position + relativePos , Quaternion.identity );
 		if ( explosion && bPlayAudio)
 		{
-			GameObject expl  = Spawner.Spawn ( explosion , transform.position + relativePos , Quaternion.identity );
+			Spawner.Spawn ( explosion , transform.position + relativePos , Quaternion.identity );
 		}
 			// ForceMode.Acceleration ignores the ammo mass, so forta acts as a velocity change per
 			// second for any projectile.
