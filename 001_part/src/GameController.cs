@@ -661,7 +661,7 @@ public class GameController : MonoBehaviour
 			if( !rigidbody.isKinematic && water == false)
 			{
 				// Show the reward battle style
-				bool valid = theHud.showReward(-1*Mathf.Floor(inventory.CatXP()*0.01f) + " XP", transform.position, 1, (int) (-1*Mathf.Floor(inventory.CatXP()*0.01f)), Color.red);
+				bool valid = theHud.showReward(-1*Mathf.Floor(inventory.CatXP()*0.01f) + " XP", transform.position, hud.RewardType.XP, (int) (-1*Mathf.Floor(inventory.CatXP()*0.01f)), Color.red);
 				// If the XP reward was not accepted, the guard is cleared here. Otherwise
 				// giveReward clears it when a negative type-1 reward is counted out.
 				if(!valid)
@@ -671,13 +671,13 @@ public class GameController : MonoBehaviour
 				if(isLifeFeaturePresent)
 					if(!valid)
 					{
-						theHud.showReward("-1 LIFE", transform.position, 2, -1, Color.red);
+						theHud.showReward("-1 LIFE", transform.position, hud.RewardType.LIFE, -1, Color.red);
 					}
 					else
 					{
 						// The other one in second place
 						yield return new WaitForSeconds(0.5f);
-						theHud.showReward("-1 LIFE", transform.position, 2, -1, Color.red);
+						theHud.showReward("-1 LIFE", transform.position, hud.RewardType.LIFE, -1, Color.red);
 					}
 			}
 			else isRespawnInProgress = false;
@@ -696,7 +696,7 @@ public class GameController : MonoBehaviour
 			yield return null;
 
 			if(!rigidbody.isKinematic)
-				theHud.showReward(xpLoseOnDie + " XP", transform.position, 1, xpLoseOnDie, Color.red);
+				theHud.showReward(xpLoseOnDie + " XP", transform.position, hud.RewardType.XP, xpLoseOnDie, Color.red);
 		}
 	}
 	
@@ -860,24 +860,24 @@ public class GameController : MonoBehaviour
 	public virtual void giveInstantReward(int type, int quantity)
 	{
 		// Gold ball
-		if(type == 0)
+		if(type == hud.RewardType.GOLD)
 		{
 			inventory.Venit(quantity);
 			numberGoldBallsTaken += quantity;
 		}
 		// XP addon until the end of lvl!!!
-		else if (type == 1)
+		else if (type == hud.RewardType.XP)
 		{
 			// Changes only the displayed XP. Permanent XP goes through giveRealInstantReward.
 			fs.SetInt("zcorJucatorAparent", fs.GetInt("zcorJucatorAparent") + quantity);
 		}
 		// Lives
-		else if(type == 2)
+		else if(type == hud.RewardType.LIFE)
 		{
 			fs.SetInt("vietiPlayer", fs.GetInt("vietiPlayer") + quantity);
 		}
 		// Time
-		else if(type == 3)
+		else if(type == hud.RewardType.TIME)
 		{
 			// Adds directly to the remaining time and does not pass through the 15-per-second
 			// animation.
@@ -889,7 +889,7 @@ public class GameController : MonoBehaviour
 	public virtual void giveRealInstantReward(int type, int quantity)
 	{
 		// XP addon up real
-		if (type == 1)
+		if (type == hud.RewardType.XP)
 		{
 			inventory.VenitXP(quantity);
 			achieve.onXPGain();
@@ -916,7 +916,7 @@ public class GameController : MonoBehaviour
 			
 			// couple this with the respawn inhibiter logic - when we reset respawn lives, it means
 			// it can be started again
-			if(type == 1)
+			if(type == hud.RewardType.XP)
 				isRespawnInProgress = false;
 		}
 		

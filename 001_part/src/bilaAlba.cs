@@ -117,11 +117,11 @@ public class bilaAlba : MonoBehaviour
 				xpGiven = true;
 				if (xpAmmount > 0)
 				{
-					theHud.showReward("+" + xpAmmount + " XP", transform.position, 1, xpAmmount, textOutlineColor);
+					theHud.showReward("+" + xpAmmount + " XP", transform.position, hud.RewardType.XP, xpAmmount, textOutlineColor);
 				}
 				else
 				{
-					theHud.showReward(xpAmmount + " XP", transform.position, 1, xpAmmount, textOutlineColor);
+					theHud.showReward(xpAmmount + " XP", transform.position, hud.RewardType.XP, xpAmmount, textOutlineColor);
 				}
 			}
 		}

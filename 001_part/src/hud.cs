@@ -402,7 +402,7 @@ public class hud : MonoBehaviour
 
 				// Gold rewards (type 0) get their blue channel zeroed, which tints the white text
 				// yellow.
-				if ( rewardItems[i].type == 0 ) GUI.color = new Color(GUI.color.r, GUI.color.g, 0, GUI.color.a); // Just for the money
+				if ( rewardItems[i].type == RewardType.GOLD ) GUI.color = new Color(GUI.color.r, GUI.color.g, 0, GUI.color.a); // Just for the money
 				GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, rewardItems[i].alpha);
 				GUI.Label( new Rect( rewardItems[i].pos.x / rezizeFact , rewardItems[i].pos.y / rezizeFact , generalLabelWidth, generalLabelHeight) , rewardItems[i].@string  ); // In drawing index 0 : rewardAmount
 				GUI.matrix = matrixBackup;
@@ -599,19 +599,19 @@ public class hud : MonoBehaviour
 			if ( type == -1 ) {
 				destination = theObjPos;
 				destSpeed = 1.5f;
-			}else if ( type == 0 ) {
+			}else if ( type == RewardType.GOLD ) {
 				destination = posGoldLabel;
 				alphaSpeed *= 2;
-			}else if ( type == 1 ) {
+			}else if ( type == RewardType.XP ) {
 				// An XP loss is refused if it would take XP below 50. XP changes are applied right
 				// away, not when the pop-up lands.
 				if ( inventory.CatXP() + valueReward < 50 && valueReward < 0 ) { this.rewardAddInProgress = false;return false;}
-				gameController.giveRealInstantReward(1,valueReward);
+				gameController.giveRealInstantReward(RewardType.XP,valueReward);
 				destination = posXPLabel;
-			}else if ( type == 2 ) {
+			}else if ( type == RewardType.LIFE ) {
 				if ( ! isLifeFeaturePresent ) { this.rewardAddInProgress = false; return false;}
 				destination = posLivesLabel;
-			}else if ( type == 3 ) {
+			}else if ( type == RewardType.TIME ) {
 				destination = posTimeLabel;
 				// Time bonuses are registered at once, in seconds.
 				gameController.registerTimeBonus(valueReward); // FYI valueReward - in seconds

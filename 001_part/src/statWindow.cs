@@ -220,7 +220,7 @@ public class statWindow : MonoBehaviour
         // Half of the target bonus per second, so the bonus counter also fills in about two
         // seconds.
         speedBonus = maxBonus * 0.5f;
-        theHud.showReward("+" + maxBonus + " XP", this.transform.position, 1, maxBonus, Color.blue);
+        theHud.showReward("+" + maxBonus + " XP", this.transform.position, hud.RewardType.XP, maxBonus, Color.blue);
 
         levelScore = inventory.CatXP() - startXP;
         if (levelScore < 0)

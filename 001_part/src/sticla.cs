@@ -28,7 +28,7 @@ public class sticla   : MonoBehaviour
 			{
 				if ( ! theHud ) theHud = GameObject.FindWithTag("Player").GetComponent<hud>();
 				achieve.onGlassBroken();
-				theHud.showReward("+"+score+" XP", position , 1, score , textOutlineColor);
+				theHud.showReward("+"+score+" XP", position , hud.RewardType.XP, score , textOutlineColor);
 			}
 			Spawner.Spawn (intentionalExplosion,position,Quaternion.identity);
 			if ( explEmitter )

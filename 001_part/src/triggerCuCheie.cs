@@ -47,7 +47,7 @@ public class triggerCuCheie   : MonoBehaviour
 				unlockSignals.SendSignals(this);
 				if ( awardXP != 0 && !xpGiven )
 				{ xpGiven = true;
-					theHud.showReward("+"+awardXP+" XP", transform.position , 1, awardXP , textOutlineColor);
+					theHud.showReward("+"+awardXP+" XP", transform.position , hud.RewardType.XP, awardXP , textOutlineColor);
 				} 
 			}
 			else

@@ -51,7 +51,7 @@ public class triggerCuXP   : MonoBehaviour
 					// Stored before the reward is shown so the award is given at most once per
 					// object name.
 					fs.SetInt("xp_" + (gameObject.name) + "_taken",1);		
-					theHud.showReward("+"+awardXP+" XP", transform.position , 1, awardXP , textOutlineColor);
+					theHud.showReward("+"+awardXP+" XP", transform.position , hud.RewardType.XP, awardXP , textOutlineColor);
 				} 
 			}
 			else
