@@ -37,7 +37,7 @@ public class achieve : MonoBehaviour
 		}
 		// The gold amount is read from the same constant twice, once for the label text and once
 		// as the value granted, so both always match.
-		player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, 0, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
+		player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, hud.RewardType.GOLD, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
 	}
 
 	/// <summary>
@@ -83,7 +83,7 @@ public class achieve : MonoBehaviour
 		                if (showInGameAchieve)
 		                    GameObject.FindWithTag("Player").GetComponent<textDialog>().showAchievement(gConst.getText("S_NEW_ACHIEVE", gConst.getText("S_XP_MILESTONE_100")), secOnScreen, false, "View!");
 		                achievementGeneralActions();
-		                player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, 0, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
+		                player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, hud.RewardType.GOLD, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
 		            }
 		            else
 		                if (xpVal > 299 && fs.GetInt("shownXPMilestone300", 0) == 0) {
@@ -92,7 +92,7 @@ public class achieve : MonoBehaviour
 		                    if (showInGameAchieve)
 		                        GameObject.FindWithTag("Player").GetComponent<textDialog>().showAchievement(gConst.getText("S_NEW_ACHIEVE", gConst.getText("S_XP_MILESTONE_300")), secOnScreen, false, "View!");
 		                    achievementGeneralActions();
-		                    player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, 0, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
+		                    player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, hud.RewardType.GOLD, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
 		                }
 		                else
 		                    if (xpVal > 499 && fs.GetInt("shownXPMilestone500", 0) == 0) {
@@ -101,7 +101,7 @@ public class achieve : MonoBehaviour
 		                        if (showInGameAchieve)
 		                            GameObject.FindWithTag("Player").GetComponent<textDialog>().showAchievement(gConst.getText("S_NEW_ACHIEVE", gConst.getText("S_XP_MILESTONE_500")), secOnScreen, true, "View!");
 		                        achievementGeneralActions();
-		                        player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, 0, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
+		                        player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, hud.RewardType.GOLD, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
 		                    }
 		                    else
 		                        if (xpVal > 999 && fs.GetInt("shownXPMilestone1000", 0) == 0) {
@@ -110,7 +110,7 @@ public class achieve : MonoBehaviour
 		                            if (showInGameAchieve)
 		                                GameObject.FindWithTag("Player").GetComponent<textDialog>().showAchievement(gConst.getText("S_NEW_ACHIEVE", gConst.getText("S_XP_MILESTONE_1000")), secOnScreen, false, "View!");
 		                            achievementGeneralActions();
-		                            player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, 0, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
+		                            player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, hud.RewardType.GOLD, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
 		                        }
 		                        else
 		                            if (xpVal > 4999 && fs.GetInt("shownXPMilestone5000", 0) == 0) {
@@ -119,7 +119,7 @@ public class achieve : MonoBehaviour
 		                                if (showInGameAchieve)
 		                                    GameObject.FindWithTag("Player").GetComponent<textDialog>().showAchievement(gConst.getText("S_NEW_ACHIEVE", gConst.getText("S_XP_MILESTONE_5000")), secOnScreen, true, "View!");
 		                                achievementGeneralActions();
-		                                player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, 0, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
+		                                player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, hud.RewardType.GOLD, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
 		                            }
 		                            else
 		                                if (xpVal > 9999 && fs.GetInt("shownXPMilestone10000", 0) == 0) {
@@ -128,7 +128,7 @@ public class achieve : MonoBehaviour
 		                                    if (showInGameAchieve)
 		                                        GameObject.FindWithTag("Player").GetComponent<textDialog>().showAchievement(gConst.getText("S_NEW_ACHIEVE", gConst.getText("S_XP_MILESTONE_10000")), secOnScreen, false, "View!");
 		                                    achievementGeneralActions();
-		                                    player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, 0, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
+		                                    player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, hud.RewardType.GOLD, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
 		                                }
 		        }
 		    }
@@ -158,7 +158,7 @@ public class achieve : MonoBehaviour
 		            if (showInGameAchieve)
 		                GameObject.FindWithTag("Player").GetComponent<textDialog>().showAchievement(gConst.getText("S_NEW_ACHIEVE", "Broken Glass I"), secOnScreen, true, "View!");
 		            achievementGeneralActions();
-		            player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, 0, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
+		            player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, hud.RewardType.GOLD, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
 		        }
 		        else
 		            if (brokenGlass > 49 && fs.GetInt("achieveBrokenGlass_1", 0) == 0) {
@@ -167,7 +167,7 @@ public class achieve : MonoBehaviour
 		                if (showInGameAchieve)
 		                    GameObject.FindWithTag("Player").GetComponent<textDialog>().showAchievement(gConst.getText("S_NEW_ACHIEVE", "Broken Glass II"), secOnScreen, true, "View!");
 		                achievementGeneralActions();
-		                player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, 0, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
+		                player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, hud.RewardType.GOLD, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
 		            }
 		            else
 		                if (brokenGlass > 99 && fs.GetInt("achieveBrokenGlass_2", 0) == 0) {
@@ -176,7 +176,7 @@ public class achieve : MonoBehaviour
 		                    if (showInGameAchieve)
 		                        GameObject.FindWithTag("Player").GetComponent<textDialog>().showAchievement(gConst.getText("S_NEW_ACHIEVE", "Broken Glass III"), secOnScreen, true, "View!");
 		                    achievementGeneralActions();
-		                    player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, 0, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
+		                    player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, hud.RewardType.GOLD, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
 		                }
 		                else
 		                    if (brokenGlass > 299 && fs.GetInt("achieveBrokenGlass_3", 0) == 0) {
@@ -185,7 +185,7 @@ public class achieve : MonoBehaviour
 		                        if (showInGameAchieve)
 		                            GameObject.FindWithTag("Player").GetComponent<textDialog>().showAchievement(gConst.getText("S_NEW_ACHIEVE", "Broken Glass IV"), secOnScreen, true, "View!");
 		                        achievementGeneralActions();
-		                        player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, 0, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
+		                        player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, hud.RewardType.GOLD, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
 		                    }
 		                    else
 		                        if (brokenGlass > 499 && fs.GetInt("achieveBrokenGlass_4", 0) == 0) {
@@ -194,7 +194,7 @@ public class achieve : MonoBehaviour
 		                            if (showInGameAchieve)
 		                                GameObject.FindWithTag("Player").GetComponent<textDialog>().showAchievement(gConst.getText("S_NEW_ACHIEVE", "Broken Glass V"), secOnScreen, true, "View!");
 		                            achievementGeneralActions();
-		                            player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, 0, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
+		                            player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, hud.RewardType.GOLD, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
 		                        }
 		    }
 	}
@@ -242,7 +242,7 @@ public class achieve : MonoBehaviour
 				GameObject.FindWithTag("Player").GetComponent<textDialog>().showAchievement(gConst.getText("S_NEW_ACHIEVE", gConst.getText("S_BUT_FFPRESS_0")), secOnScreen, true, "View!");
 			}
 			achievementGeneralActions();
-			player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, 0, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
+			player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, hud.RewardType.GOLD, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
 		}
 		else
 		{
@@ -255,7 +255,7 @@ public class achieve : MonoBehaviour
 					GameObject.FindWithTag("Player").GetComponent<textDialog>().showAchievement(gConst.getText("S_NEW_ACHIEVE", gConst.getText("S_BUT_FFPRESS_1")), secOnScreen, true, "View!");
 				}
 				achievementGeneralActions();
-				player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, 0, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
+				player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, hud.RewardType.GOLD, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
 			}
 			else
 			{
@@ -268,7 +268,7 @@ public class achieve : MonoBehaviour
 						GameObject.FindWithTag("Player").GetComponent<textDialog>().showAchievement(gConst.getText("S_NEW_ACHIEVE", gConst.getText("S_BUT_FFPRESS_2")), secOnScreen, true, "View!");
 					}
 					achievementGeneralActions();
-					player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, 0, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
+					player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, hud.RewardType.GOLD, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
 				}
 			}
 		}
@@ -297,7 +297,7 @@ public class achieve : MonoBehaviour
 				GameObject.FindWithTag("Player").GetComponent<textDialog>().showAchievement(gConst.getText("S_NEW_ACHIEVE", gConst.getText("S_BUT_EMPPRESS_0")), secOnScreen, true, "View!");
 			}
 			achievementGeneralActions();
-			player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, 0, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
+			player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, hud.RewardType.GOLD, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
 		}
 		else
 		{
@@ -310,7 +310,7 @@ public class achieve : MonoBehaviour
 					GameObject.FindWithTag("Player").GetComponent<textDialog>().showAchievement(gConst.getText("S_NEW_ACHIEVE", gConst.getText("S_BUT_EMPPRESS_1")), secOnScreen, true, "View!");
 				}
 				achievementGeneralActions();
-				player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, 0, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
+				player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, hud.RewardType.GOLD, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
 			}
 			else
 			{
@@ -323,7 +323,7 @@ public class achieve : MonoBehaviour
 						GameObject.FindWithTag("Player").GetComponent<textDialog>().showAchievement(gConst.getText("S_NEW_ACHIEVE", gConst.getText("S_BUT_EMPPRESS_2")), secOnScreen, true, "View!");
 					}
 					achievementGeneralActions();
-					player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, 0, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
+					player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, hud.RewardType.GOLD, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
 				}
 			}
 		}
@@ -351,7 +351,7 @@ public class achieve : MonoBehaviour
 				GameObject.FindWithTag("Player").GetComponent<textDialog>().showAchievement(gConst.getText("S_NEW_ACHIEVE", gConst.getText("S_BUT_INVPRESS_0")), secOnScreen, true, "View!");
 			}
 			achievementGeneralActions();
-			player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, 0, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
+			player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, hud.RewardType.GOLD, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
 		}
 		else
 		{
@@ -364,7 +364,7 @@ public class achieve : MonoBehaviour
 					GameObject.FindWithTag("Player").GetComponent<textDialog>().showAchievement(gConst.getText("S_NEW_ACHIEVE", gConst.getText("S_BUT_INVPRESS_1")), secOnScreen, true, "View!");
 				}
 				achievementGeneralActions();
-				player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, 0, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
+				player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, hud.RewardType.GOLD, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
 			}
 			else
 			{
@@ -377,7 +377,7 @@ public class achieve : MonoBehaviour
 						GameObject.FindWithTag("Player").GetComponent<textDialog>().showAchievement(gConst.getText("S_NEW_ACHIEVE", gConst.getText("S_BUT_INVPRESS_2")), secOnScreen, true, "View!");
 					}
 					achievementGeneralActions();
-					player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, 0, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
+					player.GetComponent<hud>().showRewardDelayed(secDelayReward, "+" + gConst.getInt("I_AHIEVE_GIFT_SHOP") + " GOLD", player.transform.position, hud.RewardType.GOLD, gConst.getInt("I_AHIEVE_GIFT_SHOP"), new Color(1f, 1f, 1f, 1f));
 				}
 			}
 		}
