@@ -41,7 +41,7 @@ public class GameController : MonoBehaviour
 	
 	// timers
 	private float lvTimerSpeedModifier = 1.0f;
-	private float startTime = 90;			// This is the level duration
+	private float startTime = 90;			// Time left, counted down from the level duration
 	private bool m_bPauseLevelTimer = false;	// we'll pause level duration when needed
 
 	// respawn position
@@ -146,7 +146,7 @@ public class GameController : MonoBehaviour
 		// put the level loading stuff for locker! gather data etc etc
 		myUtilMgr.showProgressDialog("", "", false);
 		
-		// The pool of lives defaults to 2 on first run and is never overwritten later.
+		// The pool of lives defaults to 2 on first run; a saved pool is kept.
 		if(fs.GetInt("poolVieti", -1) == -1)
 			fs.SetInt("poolVieti", 2);
 		

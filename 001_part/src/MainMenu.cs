@@ -76,8 +76,8 @@ public class MainMenu : UnityEngine.MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Hides the screen, fades out, then loads scene n. Level text shows n-1, so scene 2 is
-	/// displayed as LEVEL 1 and scene 3 as LEVEL 2.
+	/// Hides the screen, fades out, then loads scene n. Past scene 2 the loading text shows n-1,
+	/// so scene 3 is displayed as LEVEL 2.
 	/// </summary>
 	public virtual System.Collections.IEnumerator doLevel(int n){ 
 		float fade_speed = 2.2f;

@@ -60,8 +60,8 @@ public class Tureta : MonoBehaviour {
 		Vector3 axe;
 		float unghi;
 		rot.ToAngleAxis(out unghi, out axe);
-		// Turns toward the target by at most turningSpeed degrees per step, minus the current
-		// spin, which damps overshoot.
+		// A torque toward the target, growing with the angle up to turningSpeed, minus the
+		// current spin, which damps overshoot.
 		Vector3 torque = axe * Mathf.Clamp(unghi, -turningSpeed, turningSpeed) - rigidbody.angularVelocity;
 		rigidbody.AddTorque(torque);
 	}

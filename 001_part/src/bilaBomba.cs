@@ -163,7 +163,7 @@ public class bilaBomba : MonoBehaviour
 				// bile cu shield
 				strength -= gameController.engageBombShield( strength );
 				
-				// A ball that is not broken takes a tenth of the force; a broken one takes ten
+				// A ball that is not braking takes a tenth of the force; a braking one takes ten
 				// times it.
 				if( ! acc.isBallBreaked() ) strength /= 10;
 				else strength *= 10;

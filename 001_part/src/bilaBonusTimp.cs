@@ -73,8 +73,6 @@ public class bilaBonusTimp : MonoBehaviour
 			
 			if( alpha < 0 )
 			{
-				// Setting alpha to 0 stops the condition below from being true again, so DestroyMe
-				// starts once.
 				alpha = 0;
 				StartCoroutine( DestroyMe() );
 			}

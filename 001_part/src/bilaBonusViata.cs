@@ -78,8 +78,6 @@ public class bilaBonusViata : MonoBehaviour
 			
 			if( alpha < 0 )
 			{
-				// Once alpha is 0 the branch below runs only once, so only one destroy coroutine
-				// is started.
 				alpha = 0;
 				StartCoroutine( DestroyMe() );
 			}

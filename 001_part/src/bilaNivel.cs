@@ -102,7 +102,6 @@ public class bilaNivel : MonoBehaviour
 	
 	public	IEnumerator	Explode()
 	{
-		// This radius is fixed here, not taken from a field.
 		float damageRadius = 3f;
 		Vector3 explosionPos = transform.position;
 		Collider[] colliders = Physics.OverlapSphere( explosionPos, damageRadius);

@@ -446,8 +446,7 @@ public class hud : MonoBehaviour
 			                           , Quaternion.identity 
 			                           , new Vector3( wh.y, wh.y , wh.y) ); // rezizeFact
 			if ( showIGM ) {
-				// The title is given the level number minus 1, which suggests level scenes are
-				// numbered one higher than the level shown.
+				// Level scenes start at 2, so the title shows the scene index minus 1.
 				GUI.Window( 1, new Rect(0,0,igmScreenWidth,igmScreenHeight), IGMWindow , gConst.getText("S_IGM_TITLE" , Application.loadedLevel-1 ), winIGM);
 			}
 			GUI.matrix = matrixBackup;

@@ -3,7 +3,7 @@ public class labelControl : menuControl
 {
 	public override void Start()
 	{
-		// Behaves exactly as menuControl; the empty Awake replaces the base one.
+		// Behaves exactly as menuControl.
 		base.Start();
 	}
 	

@@ -57,7 +57,7 @@ public class laser : MonoBehaviour {
             yield return null;
 			// minWidth drifts toward 0.1 to 1, overwriting the inspector value over time.
 			minWidth = minWidth * 0.8f + Random.Range(0.1f, 1f) * 0.2f;
-            // Waits between 1 and 3 seconds.
+            // Waits between 0 and 2 seconds.
             yield return new WaitForSeconds(1.0f + Random.value * 2 - 1);
         }
     }

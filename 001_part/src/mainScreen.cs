@@ -96,8 +96,8 @@ public class mainScreen : ScreenController
             AudioListener.volume = 1;
         }
         
-        // The lock is released 0.6 + 1.5 = 2.1 s after start. The table's 2.0 s turn started at
-        // 0.6 s runs until 2.6 s, after input is already accepted again.
+        // The lock is released 0.6 + 1.5 = 2.1 s after start. A turn at speed v takes about 1/v
+        // seconds, so the last one, started at 0.6 s, has ended by 1.6 s.
         yield return new WaitForSeconds(rotDuration);
         rotInProgress = false;
         isReady=true;
@@ -261,8 +261,8 @@ public class mainScreen : ScreenController
         while(rotInProgress) 		yield return null;
         audioS.PlayOneShot(sfxTap, 1.0f);
         myUtilMgr.trackEv("misc", "train", "");
-        // Training is the level one past the configured maximum, for example I_NIV_MAX 40 opens
-        // level 41.
+        // Training is the level one past the configured maximum, for example I_NIV_MAX 13 opens
+        // scene 14.
         StartCoroutine(menuCtrl.doLevel(1 + gConst.getInt("I_NIV_MAX")));
     }
     public virtual IEnumerator doAbout(MonoBehaviour button)

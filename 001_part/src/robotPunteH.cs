@@ -95,7 +95,7 @@ public class robotPunteH : MonoBehaviour
 		fortaSt += Time.deltaTime * (desiredSpeed - vel);
 		fortaDrt += Time.deltaTime * (desiredSpeed - vel);	
 
-		// Keeps forces within ±10. The starting value of 40 is cut to 10 on the first frame.
+		// Keeps forces within ±10.
 		fortaSt = Mathf.Clamp (fortaSt, -10, 10);
 		fortaDrt = Mathf.Clamp (fortaDrt, -10, 10);
 

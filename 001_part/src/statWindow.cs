@@ -146,8 +146,8 @@ public class statWindow : MonoBehaviour
             
             int srvShowBegAtLevel = fs.GetInt("srvShowBegAtLevel",-1);
             // The rate prompt appears at most once, past the server-set level and XP, and only if
-            // the player has not rated or used the social coupon; the flag is set and flushed
-            // before the alert so a crash cannot repeat it.
+            // the player has not rated or used the social coupon; the flag is set before the alert
+            // and flushed after it.
             if (srvShowBegAtLevel>0 && nextLevel > srvShowBegAtLevel) {
                 if (0 == fs.GetInt("hasRated", 0) && 0 == fs.GetInt("srvCuponSocial", 0) && 0 == fs.GetInt("bAmAratatCerseala", 0))
                 {
@@ -496,7 +496,7 @@ public class statWindow : MonoBehaviour
         GUI.color = storeCol;
         GUI.Label(posSlot3_keytext, new GUIContent("  Level XP"), labelKey);
         GUI.Label(posSlot3_key, new GUIContent(iconXP), labelKey);
-        // Flashes "NEW RECORD" about four times a second while the sine is positive, against the
+        // Flashes "NEW RECORD" about once a second while the sine is positive, against the
         // high score read before this result was saved.
         if (mLastHighScore < levelXpDiff && Mathf.Sin(Time.time * 8) > 0)
             GUI.Label(posSlot3_data, "" + (levelXpDiff) + " NEW RECORD", labelHint);
