@@ -281,14 +281,14 @@ public class achieve : MonoBehaviour
 	public static void onButEMPPress()
 	{
 		GameObject player = null;
-		var ffPh = fs.GetInt("butEMPPress", 0);
-		fs.SetInt("butEMPPress", ffPh + 1);
+		var empPh = fs.GetInt("butEMPPress", 0);
+		fs.SetInt("butEMPPress", empPh + 1);
 
 		myUtilMgr.unlockSLAchievement("com.adv.fbl.rew_butEMPPress_0");
 		myUtilMgr.unlockSLAchievement("com.adv.fbl.rew_butEMPPress_1");
 		myUtilMgr.unlockSLAchievement("com.adv.fbl.rew_butEMPPress_2");
 
-		if (ffPh > 10 && fs.GetInt("butEMPPress_0", 0) == 0)
+		if (empPh > 10 && fs.GetInt("butEMPPress_0", 0) == 0)
 		{
 			player = GameObject.FindWithTag("Player").gameObject;
 			fs.SetInt("butEMPPress_0", 1);
@@ -301,7 +301,7 @@ public class achieve : MonoBehaviour
 		}
 		else
 		{
-			if (ffPh > 300 && fs.GetInt("butEMPPress_1", 0) == 0)
+			if (empPh > 300 && fs.GetInt("butEMPPress_1", 0) == 0)
 			{
 				player = GameObject.FindWithTag("Player").gameObject;
 				fs.SetInt("butEMPPress_1", 1);
@@ -314,7 +314,7 @@ public class achieve : MonoBehaviour
 			}
 			else
 			{
-				if (ffPh > 500 && fs.GetInt("butEMPPress_2", 0) == 0)
+				if (empPh > 500 && fs.GetInt("butEMPPress_2", 0) == 0)
 				{
 					player = GameObject.FindWithTag("Player").gameObject;
 					fs.SetInt("butEMPPress_2", 1);
@@ -335,14 +335,14 @@ public class achieve : MonoBehaviour
 	public static void onButINVPress()
 	{
 		GameObject player = null;
-		var ffPh = fs.GetInt("butINVPress", 0);
-		fs.SetInt("butINVPress", ffPh + 1);
+		var invPh = fs.GetInt("butINVPress", 0);
+		fs.SetInt("butINVPress", invPh + 1);
 
 		myUtilMgr.unlockSLAchievement("com.adv.fbl.rew_butINVPress_0");
 		myUtilMgr.unlockSLAchievement("com.adv.fbl.rew_butINVPress_1");
 		myUtilMgr.unlockSLAchievement("com.adv.fbl.rew_butINVPress_2");
 
-		if (ffPh > 10 && fs.GetInt("butINVPress_0", 0) == 0)
+		if (invPh > 10 && fs.GetInt("butINVPress_0", 0) == 0)
 		{
 			player = GameObject.FindWithTag("Player").gameObject;
 			fs.SetInt("butINVPress_0", 1);
@@ -355,7 +355,7 @@ public class achieve : MonoBehaviour
 		}
 		else
 		{
-			if (ffPh > 300 && fs.GetInt("butINVPress_1", 0) == 0)
+			if (invPh > 300 && fs.GetInt("butINVPress_1", 0) == 0)
 			{
 				player = GameObject.FindWithTag("Player").gameObject;
 				fs.SetInt("butINVPress_1", 1);
@@ -368,7 +368,7 @@ public class achieve : MonoBehaviour
 			}
 			else
 			{
-				if (ffPh > 500 && fs.GetInt("butINVPress_2", 0) == 0)
+				if (invPh > 500 && fs.GetInt("butINVPress_2", 0) == 0)
 				{
 					player = GameObject.FindWithTag("Player").gameObject;
 					fs.SetInt("butINVPress_2", 1);
