@@ -210,7 +210,7 @@ public class GameController : MonoBehaviour
         yield return new WaitForSeconds(2.0f);
         
         // Init the ads controller and notify it is safe to show ads now
-        ads.instance.showAds(true);
+        AdManager.instance.showAds(true);
         
         // reset the permanent weapons panel flags
         fs.SetInt("plsUlkShp_mm", 0);

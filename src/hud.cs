@@ -536,7 +536,7 @@ public class hud : MonoBehaviour
 			ShowHUDStats(true);
 			if ( statsWindow && ! statsWindow.isVisible() ) {
 				FastShowInfoText( true );
-				if ( !infoText.isVisibleNow() ) ads.instance.showAds(true);
+				if ( !infoText.isVisibleNow() ) AdManager.instance.showAds(true);
 				ShowButtons(true);
 				RefreshButtonsVisibility();
 				if ( canUnpausePlayer() ) gameController.PauseLevelTimer(false);
@@ -1155,7 +1155,7 @@ public class hud : MonoBehaviour
 				Time.timeScale = 0;
 				sndMgr.doGeneralPause();
 				changeBackgroundMusic(musicIGM);//sunetul de fundal in IGM
-				ads.instance.showAds(true);
+				AdManager.instance.showAds(true);
 			} else if ( ! statsWindow.isVisible() && ! theShop.isOpen() ) {
 				FastShowInfoText( true );
 				Time.timeScale = 1f;
@@ -1163,7 +1163,7 @@ public class hud : MonoBehaviour
 				sndMgr.doGeneralPlay();
 				accInput.FreezeBall(false);
 			}
-			if ( statsWindow.isVisible() || theShop.isOpen() || infoText.isVisibleNow() ) ads.instance.showAds(false);
+			if ( statsWindow.isVisible() || theShop.isOpen() || infoText.isVisibleNow() ) AdManager.instance.showAds(false);
 		}
 		
 		virtual public void continueGameplay() { doShowIGM(false); }

@@ -464,7 +464,7 @@ public class playerMesaje : MonoBehaviour
 		else if("MSG_POST_ADS" == msg)
 		{
 			//postat un event
-			ads.instance.onAdClicked();
+			AdManager.instance.onAdClicked();
 			
 			fs.SetInt("ADSClicked",fs.GetInt("ADSClicked",0) + 1 );
 			

@@ -1015,9 +1015,9 @@ public class shop : MonoBehaviour {
 			fs.SetInt( "bani" + str, fs.GetInt( "bani" + str, 0 ) + 1 );
 			
 			if( fs.GetInt("primaCumparatura", -1) == -1 ) {
-				if( MonoSingleton<ads>.instance.avemReclame() ) {
+				if( MonoSingleton<AdManager>.instance.avemReclame() ) {
 					myUtilMgr.showGiftReward(gConst.getText("S_SHOP_ADS_GIFT"));
-					MonoSingleton<ads>.instance.showAds(false);
+					MonoSingleton<AdManager>.instance.showAds(false);
 				} else {
 					myUtilMgr.showGiftReward(gConst.getText("S_SHOP_GIFT", gConst.getInt("S_S_G_V")));
 					inventory.Venit( gConst.getInt("S_S_G_V") );
@@ -1125,7 +1125,7 @@ public class shop : MonoBehaviour {
 		bShow = show;
 
 		if( bShow ) {
-			MonoSingleton<ads>.instance.showAds( false );
+			MonoSingleton<AdManager>.instance.showAds( false );
 			
 			if( theHud ) {
 				theHud.FastShowInfoText( false );

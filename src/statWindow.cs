@@ -292,7 +292,7 @@ public class statWindow : MonoBehaviour
         theHud.ShowButtons(false);
         theHud.ShowHUDStats(true);
 
-        ads.instance.showAds(false);
+        AdManager.instance.showAds(false);
 
         fs.FlushSave();
     }

@@ -69,7 +69,7 @@ public class textDialog   : MonoBehaviour
 		if ( isModal || isAchievement ) { isModal = false; yDialog = hReferinta + dialogHeight; dialogVisible = false; }
 		isAchievement = false;
 		
-		MonoSingleton<ads>.instance.showAds(true);
+		MonoSingleton<AdManager>.instance.showAds(true);
 	}
 	
 	private bool isModal ;
@@ -116,7 +116,7 @@ public class textDialog   : MonoBehaviour
 		remainingTime = time;
 		idString = id;
 		bHasSkip = skip;
-		MonoSingleton<ads>.instance.showAds(false);
+		MonoSingleton<AdManager>.instance.showAds(false);
 		audioS.PlayOneShot(sfxShow, 1);
 	}
 	public   virtual  void showAchievement ( string text , float time , bool bHalfOpen , string sText )

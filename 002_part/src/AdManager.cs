@@ -1,7 +1,7 @@
 using UnityEngine;
 using PlayerPrefs = PreviewLabs.PlayerPrefs;
 
-public class ads : MonoSingleton<ads>
+public class AdManager : MonoSingleton<AdManager>
 {
 	float defaultShowTime;
 	float defaultHideTime;

@@ -234,7 +234,7 @@ public class NativeTests : GameTest
 		fs.SetInt("nrLansari", 6);
 		fs.SetInt("descuiat4", 1);
 		Host.LoadLevel(3);
-		ads a = MonoSingleton<ads>.instance;
+		AdManager a = MonoSingleton<AdManager>.instance;
 		Assert.True(a.avemReclame());
 		fs.SetInt("srvAdsNivMinDisplay", 3);
 		Assert.False(a.avemReclame());
