@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Get(speed) samples at a hundredth of GetVector3's rate: after 100 seconds at speed 1 it reads
-/// 0.01, not 1.
+/// Get(speed) samples at a hundredth of GetVector3's rate: after 100 seconds at speed 1 it samples
+/// the noise at 0.01, not 1.
 /// </summary>
 public class SmoothRandom {
 	static FractalNoise	s_Noise;
